@@ -11,7 +11,7 @@ namespace AlraVio {
     /// through.
     /// </summary>
     [ToolboxBitmap(typeof(Button))]
-	public class MaximButton : Button {
+	public class WelrevexButton : Button {
         /// <summary>
         /// Set on mouse enter and cleared on leave; only OnPaint reads it.
         /// </summary>
@@ -22,7 +22,7 @@ namespace AlraVio {
         /// </summary>
         private bool pressed = false;
         private Font fontUnderline;
-        public MaximButton()
+        public WelrevexButton()
             : base() {
             // UserPaint makes the control raise OnPaint itself instead of leaving drawing to the
             // system button.
@@ -347,7 +347,7 @@ namespace AlraVio {
         private void InitializeComponent() {
             this.SuspendLayout();
             // 
-            // MaximButton
+            // WelrevexButton
             // 
             this.ResumeLayout(false);
 

@@ -113,7 +113,7 @@ namespace AlraVio
         public ColumnHeader Header { get; set; }
         public MaximListViewItem Item { get; set; }
         public int ItemIndex { get; set; }
-        public MaximListViewItemStates ItemState { get; set; }
+        public WelrevexListViewItemStates ItemState { get; set; }
         public MaximListViewItem.MaximListViewSubItem SubItem { get; set; }
 
         /// <summary>

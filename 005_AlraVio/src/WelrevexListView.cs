@@ -10,7 +10,7 @@ namespace AlraVio
     class WelrevexDrawListViewItemEventArgs : EventArgs
     {
 
-        public WelrevexDrawListViewItemEventArgs(Graphics graphics, WelrevexListViewItem item, System.Drawing.Rectangle bounds, int itemIndex, WelrevexListViewItemStates state)
+        public WelrevexDrawListViewItemEventArgs(Graphics graphics, MaximListViewItem item, System.Drawing.Rectangle bounds, int itemIndex, WelrevexListViewItemStates state)
         {
             this.Graphics = graphics;
             this.Item = item;
@@ -59,7 +59,7 @@ namespace AlraVio
         }
 
 
-        public WelrevexListViewItem Item
+        public MaximListViewItem Item
         {
             get;
             set;
@@ -96,12 +96,12 @@ namespace AlraVio
         private class CheckBoxDetails
         {
             public System.Drawing.Rectangle rect;
-            public WelrevexListViewItem listViewItem;
+            public MaximListViewItem listViewItem;
         }
         List<CheckBoxDetails> checkBoxDetails = new List<CheckBoxDetails>();
 
 
-        public List<WelrevexListViewItem> Items = new List<WelrevexListViewItem>();
+        public List<MaximListViewItem> Items = new List<MaximListViewItem>();
         public List<ColumnHeader> Columns = new List<ColumnHeader>();
 
 
@@ -468,9 +468,9 @@ namespace AlraVio
             // Fills the list with 20 sample rows, each checked and with one sub-item.
             for (int i = 0; i < 20; i++)
             {
-                WelrevexListViewItem welrevexListViewItem = new WelrevexListViewItem("Item " + i.ToString());
+                MaximListViewItem welrevexListViewItem = new MaximListViewItem("Item " + i.ToString());
                 welrevexListViewItem.Checked = true;
-                WelrevexListViewItem.WelrevexListViewSubItem subItem = new WelrevexListViewItem.WelrevexListViewSubItem();
+                MaximListViewItem.MaximListViewSubItem subItem = new MaximListViewItem.MaximListViewSubItem();
                 subItem.Text = i.ToString();
                 welrevexListViewItem.SubItems.Add(subItem);
                 Items.Add(welrevexListViewItem);
@@ -689,7 +689,7 @@ namespace AlraVio
                     {
                         Rectangle rectangleSub = rectangles[j++];
                         Rectangle recty = new Rectangle(rectangleSub.X, nContainerToP + height, rectangleSub.Width, rectangleSub.Height);
-                        WelrevexDrawListViewSubItemEventArgs c = new WelrevexDrawListViewSubItemEventArgs(graphics, recty, Items[i], Items[i].SubItems[k], k, i, Columns[0], ListViewItemStates.Default);
+                        MaximDrawListViewSubItemEventArgs c = new MaximDrawListViewSubItemEventArgs(graphics, recty, Items[i], Items[i].SubItems[k], k, i, Columns[0], ListViewItemStates.Default);
 
                         // A CustomDrawSubItem handler replaces the built-in sub-item drawing
                         // entirely.
@@ -770,7 +770,7 @@ namespace AlraVio
             }
             if (CheckBoxes == true)
             {
-                WelrevexListCheckBox checkBox1 = new WelrevexListCheckBox();
+                MaximListCheckBox checkBox1 = new MaximListCheckBox();
                 System.Drawing.Rectangle rect1 = System.Drawing.Rectangle.FromLTRB(e.Bounds.Left + 2, e.Bounds.Top + 2, e.Bounds.Right, e.Bounds.Bottom);
                 checkBox1.DrawCheckBox(e.Graphics, e.Item.Text, Font, rect1, true, e.Item.Checked);
             }
@@ -797,7 +797,7 @@ namespace AlraVio
 
         }
 
-        private void WelrevexListView_DrawSubItem(object sender, WelrevexDrawListViewSubItemEventArgs e)
+        private void WelrevexListView_DrawSubItem(object sender, MaximDrawListViewSubItemEventArgs e)
         {
             using (System.Drawing.Pen borderPen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(240, 240, 240)))
             {

@@ -1,0 +1,16 @@
+using Welrevex.Charting;
+using Xunit;
+
+public class ChartingTests
+{
+    [Fact]
+    public void IntervalKeepsTheSpanUntilTheDataLeavesIt()
+    {
+        var calc = new AutoScaleCalculator(-100, 100) { Minimum = -10000, Maximum = 10000, Intervals = 10, ScaleTrigger = 0.6, RescaleTargetRange = 0.8, MinimumRange = 1, Filter = false };
+        // range 400 over 0.8 and 10 intervals gives a 50 step around 1200.
+        var first = calc.Interval(1000, 1400);
+        Assert.Equal(950, first.Item1);
+        Assert.Equal(1450, first.Item2);
+        Assert.Equal(first, calc.Interval(1100, 1300));
+    }
+}
