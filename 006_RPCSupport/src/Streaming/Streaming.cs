@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Text;
 using RPCSupport.Pipelines;
 using MaximSupport;
-using RPCSupport.Meta;
 
 namespace RPCSupport.Streaming
 {
