@@ -359,7 +359,7 @@ namespace Board
 				for (; sample < tick * 4; sample++)
 				{
 					double phase = 2 * Math.PI * heartRate / 60 * sample / 100;
-					double pulse = Math.Sin(phase) + 0.3 * Math.Sin(2 * phase);
+					double pulse = Math.Sin(phase) + 0.2 * Math.Sin(2 * phase);
 					data.Add((int)(80000 * (1 + 0.01 * redIrRatio * pulse)));
 					data.Add((int)(100000 * (1 + 0.01 * pulse)));
 					data.Add((int)(50000 * (1 + 0.015 * pulse)));

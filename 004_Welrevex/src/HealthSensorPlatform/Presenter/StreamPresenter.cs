@@ -3,9 +3,8 @@ using System.Windows.Forms.DataVisualization.Charting;
 using HealthSensorPlatform.CustomControls;
 using HealthSensorPlatform.Model;
 using HealthSensorPlatform.View;
-using MaximCommunication;
 using RPCSupport;
-using MaximFileLog;
+using Welrevex.Utility;
 using RPCSupport.Streaming;
 
 namespace HealthSensorPlatform.Presenter

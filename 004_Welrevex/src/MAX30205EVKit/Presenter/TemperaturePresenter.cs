@@ -151,6 +151,10 @@ namespace MAX30205EVKit.Presenter
 
         private void WriteTempToFileLog(TemperatureValue tempValue)
         {
+            if (view.TemperatureLog != null)
+            {
+                view.TemperatureLog.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + ", " + tempValue);
+            }
         }
 
         private bool IsWithinRange(string str, bool dataFormat)
