@@ -51,13 +51,14 @@ public class RPCSupportBoardTests : IDisposable
         var reports = new List<PartialArrayIntAvailableEventArgs>();
         client.streaming.PartialArrayIntAvailable += (s, e) => { lock (reports) reports.Add(e); };
         client.MAX30001.StartStreaming();
+        Gui.Pump(0);
         client.streaming.Start();
-        Thread.Sleep(1500);
+        Gui.Pump(1500);
 
         // The call stops the board's stream and still gets its own reply.
         Assert.Equal(0x0E1000, client.MAX30001.ReadReg(0x10));
         client.streaming.Stop();
-        Thread.Sleep(Pipeline.TimeoutMs * 2);
+        Gui.Pump(Pipeline.TimeoutMs * 2);
 
         lock (reports)
         {
@@ -93,13 +94,15 @@ public class StreamingTests
             streaming.Init(pipeline);
             var done = new ManualResetEvent(false);
             streaming.PartialArrayIntAvailable += (s, e) => { lock (reports) reports.Add(e); if (e.reportID == PartialArrayIntAvailableEventArgs.PACKET_END_OF_STREAM) done.Set(); };
+            Gui.Pump(0);
             streaming.Start();
             using (var board = new FileStream(pty.BoardEnd, FileMode.Open, FileAccess.Write))
             {
                 byte[] bytes = Encoding.ASCII.GetBytes(text);
                 board.Write(bytes, 0, bytes.Length);
                 board.Flush();
-                Assert.True(done.WaitOne(5000));
+                for (int i = 0; i < 100 && !done.WaitOne(0); i++) Gui.Pump(50);
+                Assert.True(done.WaitOne(0));
             }
             pipeline.Disconnect();
         }

@@ -171,8 +171,8 @@ namespace Board
 		}
 
 		/// <summary>
-		/// A reading of the synthetic skin temperature, 1/256 degree C a count, two's complement,
-		/// 64 degrees higher in the extended format (configuration bit 5).
+		/// A reading of the synthetic skin temperature, 1/256 degree C a count, two's complement;
+		/// in the extended format (configuration bit 5) the register reads 64 degrees less.
 		/// </summary>
 		void Convert()
 		{
@@ -180,7 +180,7 @@ namespace Board
 			double degrees = 33.5 + 1.5 * Math.Sin(2 * Math.PI * seconds / 120);
 			if ((max30205[1] & 0x20) != 0)
 			{
-				degrees += 64;
+				degrees -= 64;
 			}
 			max30205[0] = (int)Math.Round(degrees * 256) & 0xFFFF;
 		}
