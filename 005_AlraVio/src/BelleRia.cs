@@ -133,6 +133,14 @@ namespace AlraVio
 
                 if (handTarget < Minimum)
                     handTarget = Minimum;
+
+                // Without animation the hand jumps to the target and is redrawn here, on the
+                // caller's thread; the worker thread only redraws a moving hand.
+                if (!Animate)
+                {
+                    handPosition = handTarget;
+                    Invalidate();
+                }
             } 
         } 
 
