@@ -103,9 +103,9 @@ namespace RPCSupport.Pipelines
 		{
 			lock (gate)
 			{
-				if (streamText.Count == 0)
+				if (!Await(() => streamText.Count != 0, TimeoutMs))
 				{
-					Monitor.Wait(gate, TimeoutMs);
+					return 0;
 				}
 				int n = 0;
 				while (n < count && streamText.Count != 0)
@@ -130,19 +130,32 @@ namespace RPCSupport.Pipelines
 				port.Write(line + "\n");
 				lock (gate)
 				{
-					DateTime deadline = DateTime.UtcNow.AddMilliseconds(TimeoutMs * 4);
-					while (replies.Count == 0)
+					if (!Await(() => replies.Count != 0, TimeoutMs * 4))
 					{
-						TimeSpan left = deadline - DateTime.UtcNow;
-						if (left <= TimeSpan.Zero)
-						{
-							throw new TimeoutException("No reply to: " + line);
-						}
-						Monitor.Wait(gate, left);
+						throw new TimeoutException("No reply to: " + line);
 					}
 					return replies.Dequeue();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Waits, holding gate, until ready is true or the time is up; the reader thread pulses
+		/// gate whenever it has taken in more.
+		/// </summary>
+		bool Await(Func<bool> ready, int milliseconds)
+		{
+			DateTime deadline = DateTime.UtcNow.AddMilliseconds(milliseconds);
+			while (!ready())
+			{
+				TimeSpan left = deadline - DateTime.UtcNow;
+				if (left <= TimeSpan.Zero)
+				{
+					return false;
+				}
+				Monitor.Wait(gate, left);
+			}
+			return true;
 		}
 
 		public void LogStream(string text)
