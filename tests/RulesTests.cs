@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using AlraVio;
 using HealthSensorPlatform.Model;
@@ -39,6 +41,40 @@ public class RulesTests
         Assert.Equal(1000000.0 / 4 / 320, bioZ[0].Data, 6);
         Assert.Equal(3, bioZ[0].BTag);
         Assert.True(bioZ[1].Data < 0);
+    }
+
+    class NoLogs : IFormView
+    {
+        public void EcgLogFileItem(bool state) { }
+        public void BioZLogFileItem(bool state) { }
+        public void RtoRLogFileItem(bool state) { }
+        public void PaceLogFileItem(bool state) { }
+    }
+
+    class Reports : RPCSupport.Streaming.Streaming
+    {
+        public void Send(int id, params int[] data)
+        {
+            OnPartialArrayIntAvailable(new RPCSupport.Streaming.PartialArrayIntAvailableEventArgs { reportID = id, array1 = data });
+        }
+    }
+
+    [Fact]
+    public void AnRToRReportMarksOnlyTheFirstSampleOfTheNextEcgBatch()
+    {
+        var client = new RPCSupport.RPCClient();
+        var reports = new Reports();
+        client.streaming = reports;
+        var view = new EcgView { EnableRToR = true };
+        new StreamPresenter(client, view, new NoLogs());
+        view.Start();
+        reports.Send(0x30, 0x1000, 0x2000);
+        reports.Send(0x32, 102);
+        reports.Send(0x30, 0x3000, 0x4000, 0x5000);
+        reports.Send(0x30, 0x6000);
+        object plot = typeof(EcgView).GetField("ecgPlot", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        var marks = (List<long>)plot.GetType().GetField("marks", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plot);
+        Assert.Equal(new long[] { 2 }, marks);
     }
 
     [Fact]
