@@ -162,6 +162,11 @@ public class RulesTests
         grid.EndEdit();
         Assert.Equal("000000", grid[2, 3].Value);
         Assert.Equal("Invalid Letter", grid[2, 3].ErrorText);
+        // A good value while not connected is shown and not written.
+        grid.BeginEdit(false);
+        grid.EditingControl.Text = "123";
+        grid.EndEdit();
+        Assert.Equal("000123", grid[2, 3].Value);
         form.Close();
     }
 
@@ -179,6 +184,16 @@ public class RulesTests
         RegisterBitDescriptions.RegisterBitDescription gain = ecg.description.list.Find(d => d.name == "GAIN[1:0]");
         Assert.Equal(16, gain.Index);
         Assert.Equal(2, gain.Width);
+
+        // A register with as many fields as the dump has lines (STATUS's fields and the title)
+        // still gets its last field.
+        int lines = view.RegisterAddress(0x01).description.list.Count + 1;
+        List<RegisterBitDescriptions.RegisterBitDescription> fields = view.RegisterAddress(0x02).description.list;
+        while (fields.Count < lines)
+        {
+            fields.Add(new RegisterBitDescriptions.RegisterBitDescription { bit = "0", name = "F" + fields.Count });
+        }
+        Assert.Contains("F" + (lines - 1) + " = ", view.RegistersToString());
     }
 
     [Fact]

@@ -70,10 +70,10 @@ namespace Welrevex.Charting
 
             // Rescales when data crosses inward margins of the current span or its range leaves
             // the band around half of it; with ScaleTrigger 0.2, lastRange 100, minimum below
-            // lastMinimum+40 triggers.
+            // lastMinimum+10 triggers.
             return (
-                minimum < lastMinimum + lastRange * (0.5 - ScaleTrigger / 2) ||
-                maximum > lastMaximum - lastRange * (0.5 - ScaleTrigger / 2) ||
+                minimum < lastMinimum + lastRange * (ScaleTrigger / 2) ||
+                maximum > lastMaximum - lastRange * (ScaleTrigger / 2) ||
                 range < (lastRange) * (0.5 - ScaleTrigger / 2) ||
                 range > (lastRange) * (0.5 + ScaleTrigger / 2));
         }
@@ -116,12 +116,12 @@ namespace Welrevex.Charting
                 majorTickInterval = roundSignificantDigits(magnitude);
                 // MinimumRange is applied as a floor on the tick step, not on the full span.
                 if (majorTickInterval < this.MinimumRange) { majorTickInterval = this.MinimumRange; }
-                // Truncation to int means steps below 1 reach the filter as 0 or less.
-                if (Filter) { majorTickInterval = filter.Filter((int)majorTickInterval); }
+                // The filter works on whole steps, so steps below 1 reach it as 1.
+                if (Filter) { majorTickInterval = filter.Filter((int)Math.Ceiling(majorTickInterval)); }
 
-                // Centre is rounded to the nearest multiple of 100 via integer division; 1249
-                // gives 1200, 1250 gives 1300.
-                double RMV = ((((int)rangeMean + 50) / 100) * 100);
+                // Centre is rounded to the nearest multiple of 100; 1249 gives 1200, 1250 gives
+                // 1300, -1249 gives -1200.
+                double RMV = Math.Floor((rangeMean + 50) / 100) * 100;
                 // Bounds are truncated toward zero, so fractional steps lose precision.
                 double _minimum = (int)(RMV - (majorTickInterval * (Intervals / 2.0)));
                 double _maximum = (int)(RMV + (majorTickInterval * (Intervals / 2.0)));

@@ -27,7 +27,7 @@ namespace HealthSensorPlatform.View
             this.title = title;
             this.capacity = capacity;
             this.unit = unit;
-            scale = new AutoScaleCalculator(-limit, limit) { Minimum = -limit, Maximum = limit, Intervals = 10, MinimumRange = minimumRange, ScaleTrigger = 0.6, RescaleTargetRange = 0.5 };
+            scale = new AutoScaleCalculator(-limit, limit) { Minimum = -limit, Maximum = limit, Intervals = 10, MinimumRange = minimumRange, ScaleTrigger = 0.2, RescaleTargetRange = 0.5 };
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
             BackColor = Color.White;
         }

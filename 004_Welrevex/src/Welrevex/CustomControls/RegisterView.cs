@@ -188,7 +188,7 @@ namespace Welrevex.CustomControls
             longestRegisterInfo = controller.InfoArray.Length + 1 ;
             for (int i = 0; i < controller.InfoArray.Length; i++)
             {
-                if (controller.InfoArray[i].description.list.Count > longestRegisterInfo)
+                if (controller.InfoArray[i].description.list.Count >= longestRegisterInfo)
                     longestRegisterInfo = controller.InfoArray[i].description.list.Count + 1;
             }
 
@@ -451,7 +451,10 @@ namespace Welrevex.CustomControls
                 // Writes the value back upper-case and zero-padded to the register width.
                 dgv_Registers[col_Value.Index, e.RowIndex].Value = newValue.ToString("X" + (numBytes * 2).ToString());
 
-                WriteRegister(reg, newValue);
+                if (connected)
+                {
+                    WriteRegister(reg, newValue);
+                }
 
                 if (RegisterWriteComplete != null)
                 {
