@@ -256,10 +256,10 @@ namespace RPCSupport.Streaming
                             packetDataIndex = 0;
                             currentPacket.data = new int[currentPacket.length];
                             packetPhase = ePacketPhase.eData;
+                            // A zero-length packet completes here, with no data word to wait for.
+                            if (currentPacket.length == 0) goto case ePacketPhase.eData;
                             break;
                         case ePacketPhase.eData:
-                            // A zero-length packet still consumes one data word here before it
-                            // completes, because the data phase is entered only on the next word.
                             if (packetDataIndex < currentPacket.length)
                             {
                                 currentPacket.data[packetDataIndex++] = intval;
