@@ -97,7 +97,7 @@ namespace AlraVio
         [DescriptionAttribute("Minimum value.")]
         [CategoryAttribute("Appearance")]
         [BrowsableAttribute(true)]
-        [DefaultValue(0)]
+        [DefaultValue(10)]
         public float Minimum { get; set;}
 
 
@@ -231,8 +231,10 @@ namespace AlraVio
             // Assume horizontal
             int size = ClientRectangle.Height; 
 
-            // The pivot is at the bottom centre, so the needle length follows the height, 30
-            // pixels less than the control is tall.
+            // The pivot and length follow the dial radius that OnPaint uses for the ticks: the
+            // height, or half the width on a control narrower than twice its height.
+            if (ClientRectangle.Width < ClientRectangle.Height * 2)
+                size = ClientRectangle.Width / 2;
             float center = (ClientRectangle.Width/2f);
 
             // Translate the needle to the center and rotate it
@@ -472,9 +474,8 @@ namespace AlraVio
         // Utility to get the time in ms
         private long GetTime()
         {
-            // Time of day wraps at midnight, so one step across it sees a large negative elapsed
-            // time.
-            return (long)DateTime.Now.TimeOfDay.TotalMilliseconds;
+            // Milliseconds since year one, so the count does not wrap at midnight.
+            return DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
         }
 
         // Move the needle
@@ -483,11 +484,15 @@ namespace AlraVio
             if (!handNeedsToMove())
                 return;
 
-            // If not animating, force position
+            // If not animating, force position and redraw at once
             if (!Animate)
             {
-                // Position is already the target here, so the step below closes the move at once.
                 handPosition = handTarget;
+                handVelocity = 0;
+                lastHandMoveTime = -1;
+                if (IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(Invalidate));
+                return;
             }
 
             // If this isn't the beginning
@@ -527,8 +532,9 @@ namespace AlraVio
                     // store the last move time
                     lastHandMoveTime = GetTime();
 
-                // Redraw
-                Invalidate();
+                // Redraw, on the thread that owns the control
+                if (IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(Invalidate));
             } else {
                 // store the last move time
                 lastHandMoveTime = GetTime();
@@ -575,7 +581,7 @@ namespace AlraVio
             {
                 // Protect the data so no collisions with the gui
                 mut.WaitOne();
-                // moveHand calls Invalidate from this worker thread, not the UI thread.
+                // moveHand hands its Invalidate to the UI thread.
                 moveHand();
 
                 // release 

@@ -112,14 +112,14 @@ namespace AlraVio
         }
 
         /// <summary>
-        /// The Value setter runs with the default Decimal type, and then text is set to "" straight
-        /// afterwards.
+        /// The Value setter runs with the default Decimal type, so the editor starts with the
+        /// value as decimal text.
         /// </summary>
         public HelperLineEditor(RectangleF textRectangle, Timer externalTimer, int value, object parent)
         {
             this.parent = parent;
-            Value = value;
             this.text = "";
+            Value = value;
             this.textRectangle = textRectangle;
             this.externalTimer = externalTimer;
 
@@ -383,6 +383,7 @@ namespace AlraVio
                 // Every chunk is measured against the same textRectangle, so the boxes of each
                 // chunk start again from the rectangle's left edge.
                 Region[] regions = graphics.MeasureCharacterRanges(x, font, textRectangle, format);
+                format.Dispose();
 
 
                 for (int y = 0; y < x.Length; y++)
@@ -762,7 +763,7 @@ namespace AlraVio
             // The text is round-tripped through the value to normalise it, e.g. "0012" becomes
             // "12" and an empty text becomes "0". This happens before the comparison, so a
             // normalised result counts as a change.
-            if (ValueType != eValueType.String)
+            if (ValueType != eValueType.String && ValueType != eValueType.Character)
                 text = ValueToString(Value);
 
             keyboardEditMode = false;

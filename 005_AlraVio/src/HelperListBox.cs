@@ -53,8 +53,8 @@ namespace AlraVio
 
 
         /// <summary>
-        /// Clears flags only up to the chosen index and stops there, so items after it keep
-        /// whatever selected flag they had. An index of -1 or past the end clears every flag.
+        /// Clears every flag but the chosen index's. An index of -1 or past the end clears every
+        /// flag.
         /// </summary>
         private void SelectSingleItem(int index)
         {
@@ -69,8 +69,6 @@ namespace AlraVio
                     if (index == i)
                     {
                         data.selected = true;
-
-                        return;
 
 
                     }
@@ -469,7 +467,7 @@ namespace AlraVio
 
                             data.selected = !data.selected;
 
-                            if (data.selected = true)
+                            if (data.selected)
                             {
 
                                 selectedIndex = count;
@@ -565,7 +563,6 @@ namespace AlraVio
 
              ObjectCollection items = this.Items;
 
-             // This Graphics is created on each call and is not disposed here.
              Graphics g = this.CreateGraphics();
 
             if (items.Count  != 0)
@@ -583,6 +580,7 @@ namespace AlraVio
                 SizeF s = g.MeasureString("AAA",    this.ComboBoxParent != null ? this.ComboBoxParent.Font : this.Font);
                 height += s.Height;
             }
+            g.Dispose();
 
 
             int h = (int)height;
@@ -643,6 +641,7 @@ namespace AlraVio
             {
                 graphics.DrawPath(borderPen, path);
             }
+            path.Dispose();
 
 
             if (Items.Count == 0)
@@ -658,6 +657,7 @@ namespace AlraVio
             // so the scroll bar is drawn unscrolled.
             translateMatrix.Translate(0, myScrollBar.scrollTranslation.WindowTranslation);
             graphics.Transform = translateMatrix;
+            translateMatrix.Dispose();
 
 
             float xline = 0;
@@ -710,10 +710,9 @@ namespace AlraVio
                     float stExtra = 0;
                     float stBackExtra = 0;
 
-                    // Centre-alignment offset. It starts from the control's Left, so it depends on
-                    // where the control sits in its parent as well as on its width. Left and Right
+                    // Centre-alignment offset, from the control's own width. Left and Right
                     // alignment add no offset.
-                    float x = this.Left + (this.Width + stBackExtra * 2 - 1 * 27 + 0) / 2 - 0;
+                    float x = (this.Width + stBackExtra * 2 - 1 * 27 + 0) / 2 - 0;
 
                     switch (this.TextAlign)
                     {
@@ -751,7 +750,7 @@ namespace AlraVio
             }
 
 
-            graphics.Transform = new Matrix();
+            graphics.ResetTransform();
             graphics.ResetClip();
 
 

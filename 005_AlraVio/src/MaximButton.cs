@@ -112,6 +112,7 @@ namespace AlraVio {
             tmpMatrix.Translate(x, y);
             matrix.Rotate(degrees);
             matrix.Multiply(tmpMatrix);
+            tmpMatrix.Dispose();
             return matrix;
         }
 
@@ -166,10 +167,10 @@ namespace AlraVio {
             g.SmoothingMode = SmoothingMode.AntiAlias;
 			Color color = Color.White;
 			if(this.Parent != null) {
-				color = Color.FromArgb(255, color.R, color.G, color.B);
+				color = Color.FromArgb(255, this.Parent.BackColor.R, this.Parent.BackColor.G, this.Parent.BackColor.B);
 			}
-			// The whole client area is cleared to white before the rounded shape is drawn, so the
-			// corners outside the arcs show white.
+			// The whole client area is cleared to the parent's colour before the rounded shape is
+			// drawn, so the corners outside the arcs show the parent.
 			g.Clear(color);
 			Rectangle buttonSpecs = this.ClientRectangle;
 			buttonSpecs.Inflate(-5, -5);
@@ -218,6 +219,8 @@ namespace AlraVio {
             list.AddRange(line3);
             list.AddRange(line4);
             newPts = list.ToArray();
+            foreach (Matrix used in new[] { matrix270, matrix90, matrixTranslate, matrix0Top, matrix90Right, matrix180Bottom, matrix270Left })
+                used.Dispose();
 
 
 
@@ -251,6 +254,9 @@ namespace AlraVio {
 				g.FillPath(b, p);
 			using(Pen pen = new Pen(outlineCurrent, 1f))
 				g.DrawPath(pen, p);
+			p.Dispose();
+			if(dash != null)
+				dash.Dispose();
 	
 
 
@@ -266,13 +272,13 @@ namespace AlraVio {
 				StringBuilder sb = new StringBuilder();
 				int keyIndex = -1;
 				int index = -1;
-				// Every '&' is dropped from the drawn text and keyIndex keeps the position of the
-				// last one in Text. For "&Save", sb is "Save" and keyIndex is 0, so 'S' is the
-				// letter underlined.
+				// Every '&' is dropped from the drawn text and keyIndex keeps the position in the
+				// drawn text that follows the last one. For "&Save", sb is "Save" and keyIndex is
+				// 0, so 'S' is the letter underlined; a trailing '&' underlines nothing.
 				foreach(char ch in Text) {
 					index++;
 					if(ch == '&') {
-						keyIndex = index;
+						keyIndex = sb.Length;
 						if(strChunks.sb.Length != 0) {
 							strChunksList.Add(strChunks);
 							strChunks = null;
@@ -289,7 +295,7 @@ namespace AlraVio {
 				// 30.
 				float x = (this.ClientRectangle.Width / 2f) - (strSize.Width / 2);
 				float y = (this.ClientRectangle.Height / 2f) - (strSize.Height / 2);
-				if(keyIndex == -1)
+				if(keyIndex == -1 || keyIndex == sb.Length)
 					g.DrawString(sb.ToString(), this.Font, brush, x, y);
 				else {
 					Color c = Color.Red;
@@ -306,14 +312,14 @@ namespace AlraVio {
 						ranges.Add(new CharacterRange(0, 1));
 						ranges.Add(new CharacterRange(keyIndex + 1, sb.ToString().Length - keyIndex - 1));
 					}
-					if(keyIndex == sb.ToString().Length -  1) {
+					else if(keyIndex == sb.ToString().Length -  1) {
 						rangeIndex = 1;
-						ranges.Add(new CharacterRange(0, sb.ToString().Length - 2));
+						ranges.Add(new CharacterRange(0, sb.ToString().Length - 1));
 						ranges.Add(new CharacterRange(sb.ToString().Length - 1, 1));
 					}
-					if(keyIndex != 0) {
+					else {
 						rangeIndex = 1;
-						ranges.Add(new CharacterRange(0, keyIndex - 1));
+						ranges.Add(new CharacterRange(0, keyIndex));
 						ranges.Add(new CharacterRange(keyIndex, 1));
 						ranges.Add(new CharacterRange(keyIndex + 1, sb.ToString().Length - keyIndex - 1));
 					}
@@ -370,7 +376,7 @@ namespace AlraVio {
                 OnClick(new EventArgs());
                 Invalidate();
             }
-            base.OnKeyDown(kevent);
+            base.OnKeyUp(kevent);
         }
 
         /// <summary>

@@ -416,9 +416,8 @@ namespace AlraVio
 			Color BGColor = System.Drawing.Color.White;
 			if (Parent != null)
 			{
-				// The colour stays white whether or not a parent exists; this only forces full
-				// opacity.
-				BGColor = Color.FromArgb(255, BGColor.R, BGColor.G, BGColor.B);
+				// The parent's colour, at full opacity; white without a parent.
+				BGColor = Color.FromArgb(255, Parent.BackColor.R, Parent.BackColor.G, Parent.BackColor.B);
 			}
 
 			g.Clear(BGColor);
@@ -532,6 +531,9 @@ namespace AlraVio
 				// percentage only when Minimum is 0 and Maximum is 100.
 				g.DrawString(this.ProgressText + "\r\n" + intPropPos.ToString() + "%" , this.Font, solSource, this.innerRect, sf);
 			}
+			sf.Dispose();
+			foreach (Brush brush in new Brush[] { LinearBrush, hoverPath, progressGradientBrush, progressBrush, progressStartBrush, progressPath })
+				brush.Dispose();
 		}
 
 		#endregion

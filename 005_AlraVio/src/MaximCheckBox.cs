@@ -105,6 +105,7 @@ namespace AlraVio {
             tmpMatrix.Translate(x, y);
             matrix.Rotate(degrees);
             matrix.Multiply(tmpMatrix);
+            tmpMatrix.Dispose();
             return matrix;
         }
 
@@ -197,6 +198,8 @@ namespace AlraVio {
             list.AddRange(line3);
             list.AddRange(line4);
             newPts = list.ToArray();
+            foreach (Matrix used in new[] { matrix270, matrix90, matrixTranslate, matrix0Top, matrix90Right, matrix180Bottom, matrix270Left })
+                used.Dispose();
 
 
 
@@ -248,6 +251,9 @@ namespace AlraVio {
 				g.DrawPath(pen, p);
                 g.ResetTransform();
 			}
+			p.Dispose();
+			if(dash != null)
+				dash.Dispose();
 			
 
 			using(SolidBrush brush = new SolidBrush(colorText)) {
@@ -258,14 +264,14 @@ namespace AlraVio {
 				g.TranslateTransform(checkHack, 0);
 				g.DrawString(Text, Font, brush, r, sf);
 				g.ResetTransform();
+				sf.Dispose();
 			}
 			if(Checked) {
 				using(Pen pen = new Pen(checkColor, 2f)) {
 					g.TranslateTransform(widthHack, 0);
-					// The tick coordinates are fixed and relative to y 0; they do not follow
-					// heightCheck.
-					g.DrawLine(pen, 2, 7, 6, 11);
-					g.DrawLine(pen, 6, 11, 11, 3);
+					// The tick follows the box down by heightCheck.
+					g.DrawLine(pen, 2, 7 + heightCheck, 6, 11 + heightCheck);
+					g.DrawLine(pen, 6, 11 + heightCheck, 11, 3 + heightCheck);
 					g.ResetTransform();
 				}
 			}
@@ -288,7 +294,7 @@ namespace AlraVio {
 				pressed = false;
 				Invalidate();
 			}
-			base.OnKeyDown(kevent);
+			base.OnKeyUp(kevent);
 		}
 	}
 }

@@ -359,19 +359,37 @@ namespace AlraVio
 
         protected override void InitLayout ()
         {
-            // InitLayout can run more than once, for example when the parent changes; Resize is
-            // guarded by parentEvent but MouseClick is not, so each run adds another MouseClick
-            // handler.
-            Parent.MouseClick += new MouseEventHandler (Parent_MouseClick);
-            if (!parentEvent)
+            // InitLayout can run more than once, for example when the parent changes; the
+            // handlers are added once per parent and taken off the parent left behind.
+            if (!parentEvent || eventParent != Parent)
             {
+                if (eventParent != null)
+                {
+                    eventParent.MouseClick -= new MouseEventHandler (Parent_MouseClick);
+                    eventParent.Resize -= new EventHandler(Parent_Resize);
+                }
+                Parent.MouseClick += new MouseEventHandler (Parent_MouseClick);
                 Parent.Resize += new EventHandler(Parent_Resize);
+                eventParent = Parent;
                 parentEvent = true;
             }
             base.InitLayout ();
         }
 
         private bool parentEvent = false;
+        private Control eventParent;
+
+        protected override void Dispose (bool disposing)
+        {
+            // The pop-up, its list and the blink timer are not children of this control.
+            if (disposing)
+            {
+                _popupControl.Dispose ();
+                _listBox.Dispose ();
+                timer.Dispose ();
+            }
+            base.Dispose (disposing);
+        }
 
         /// <summary>
         /// Keeps the hosted list at the stored drop-down width after the form resizes, since the
@@ -582,10 +600,8 @@ namespace AlraVio
 
                 if (!model.IsDroppedDown )
                 {
-                    // Width is re-read from the control on every open, so a DropDownWidth set
-                    // earlier is overwritten here; the list always opens as wide as the control.
-                    model._dropDownWidth = this.Width;
-                    _controlHost.Control.Width = model._dropDownWidth;
+                    // The list opens at DropDownWidth, and never narrower than the control.
+                    _controlHost.Control.Width = Math.Max(model._dropDownWidth, this.Width);
                     _listBox.Refresh ();
                     // Size is recomputed from the current items before placement, because
                     // CalculateDropPosition asks the list for its height to decide above or below.

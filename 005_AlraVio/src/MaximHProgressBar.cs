@@ -330,7 +330,7 @@ namespace AlraVio
 			Color BGColor = System.Drawing.Color.White;
 			if (Parent != null)
 			{
-				BGColor = Color.FromArgb(255, BGColor.R, BGColor.G, BGColor.B);
+				BGColor = Color.FromArgb(255, Parent.BackColor.R, Parent.BackColor.G, Parent.BackColor.B);
 			}
 
 			g.Clear(BGColor);
@@ -392,15 +392,17 @@ namespace AlraVio
 				g.FillPath(progressBarGradient, rect3Path);
 			}
 
-			// At zero the path would still be a pill one height wide, so the fill is skipped
+			// At Minimum the path would still be a pill one height wide, so the fill is skipped
 			// entirely to show an empty track.
-			if (this.progressValue != 0)
+			if (this.progressValue != this.Minimum)
 			{
 				using (var progressChargeProgress = new LinearGradientBrush(rect, _progressStart, _progressEnd, 90))
 				{
 					g.FillPath(progressChargeProgress, progressBoxStart);
 				}
 			}
+			rect3Path.Dispose();
+			progressBoxStart.Dispose();
 		}
 
 		#endregion

@@ -46,6 +46,7 @@ namespace AlraVio
             this.Maximum = 10;
             this.TickFrequency = 1;
             this.Interval = 1;
+            this.LargeChange = 5;
             this.Value = 0;
             this.TicksVisible = true;
             ValuesMirror = false;
@@ -98,6 +99,8 @@ namespace AlraVio
             {
                 this.mouseDownPoint = mevent.Location;
                 this.isDragging = true;
+                // A drag starts from the value as it is now, however it was last changed.
+                this.oldValue = this._value;
             }
             else
             {
@@ -164,7 +167,8 @@ namespace AlraVio
                 // The value is written to the backing field directly so the Value setter does not
                 // raise ValueChanged. The explicit OnValueChanged call below is then the only one
                 // for this move.
-                _value = minDistPoint.Value;
+                // No hot points (Minimum equals Maximum) leaves the value where it is.
+                _value = minDistPoint != null ? minDistPoint.Value : _value;
                 if (_value < Minimum)
                 {
                     _value = Minimum;
@@ -247,7 +251,7 @@ namespace AlraVio
 
             if (Parent != null)
             {
-                clearColor = Color.FromArgb(255, clearColor.R, clearColor.G, clearColor.B);
+                clearColor = Color.FromArgb(255, Parent.BackColor.R, Parent.BackColor.G, Parent.BackColor.B);
             }
             graphics.Clear(clearColor);
 
@@ -358,8 +362,10 @@ namespace AlraVio
 
             // Picks the hot point for the current value. Points are laid out one per Interval
             // starting at Minimum, so the index is (Value - Minimum) / Interval. For example,
-            // Minimum 0, Value 4 and Interval 2 give index 2.
-            knobRect.Offset(this.valueHotMousePoints[(this.Value - this.Minimum)/this.Interval].Location.X - knobRect.Width / 2, 0);
+            // Minimum 0, Value 4 and Interval 2 give index 2. With no hot points (Minimum equals
+            // Maximum) the knob stays at the left.
+            if (this.valueHotMousePoints.Count != 0)
+                knobRect.Offset(this.valueHotMousePoints[(this.Value - this.Minimum)/this.Interval].Location.X - knobRect.Width / 2, 0);
             if (this.TickStyle == TickStyle.TopLeft)
             {
                 knobRect.Offset(0, 5);
@@ -662,7 +668,13 @@ namespace AlraVio
         [Category("Appearance")]
         [Browsable(true)]
         [DefaultValue(0)]
-        public int Minimum { get; set; }
+        public int Minimum
+        {
+            get { return minimum; }
+            // The value is brought back into the new range.
+            set { minimum = value; Value = _value; }
+        }
+        private int minimum;
 
         [Category("Appearance")]
         [DefaultValue(true)]
@@ -684,7 +696,12 @@ namespace AlraVio
         [DefaultValue(10)]
         [Browsable(true)]
         [Category("Appearance")]
-        public int Maximum { get; set; }
+        public int Maximum
+        {
+            get { return maximum; }
+            set { maximum = value; Value = _value; }
+        }
+        private int maximum;
 
         private int _value;
         [Browsable(true)]
@@ -698,7 +715,11 @@ namespace AlraVio
             }
             set
             {
-                // Re-assigning the same value is a no-op: no event and no repaint.
+                // Clamped to Minimum..Maximum, since paint picks the knob's hot point by it;
+                // Minimum is applied first. Re-assigning the same value is a no-op: no event and
+                // no repaint.
+                if (value < Minimum) value = Minimum;
+                if (value > Maximum) value = Maximum;
                 if (this._value != value)
                 {
                     this._value = value;

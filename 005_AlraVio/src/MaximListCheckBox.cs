@@ -59,9 +59,8 @@ namespace AlraVio
             Color canvasColor = Color.White;
             if (Parent != null)
             {
-                // Both branches give opaque white, so the parent's background is never shown
-                // through.
-                canvasColor = Color.FromArgb(255, canvasColor.R, canvasColor.G, canvasColor.B);
+                // The parent's colour, at full opacity; white without a parent.
+                canvasColor = Color.FromArgb(255, Parent.BackColor.R, Parent.BackColor.G, Parent.BackColor.B);
             }
 
             graphics.Clear(canvasColor);
@@ -97,6 +96,7 @@ namespace AlraVio
                 alignment.LineAlignment = StringAlignment.Near;
                 textRect.Offset(4, 0);
                 graphics.DrawString(text, font, textBrush, textRect, alignment);
+                alignment.Dispose();
             }
 
 

@@ -101,6 +101,7 @@ namespace AlraVio
             ItemIndex = itemIndex;
             ColumnIndex = columnIndex;
             Header = header;
+            ItemState = (WelrevexListViewItemStates)itemState;
         }
 
         public Rectangle Bounds { get; set; }

@@ -369,13 +369,17 @@ valueClass.floatDecimalPlaces;
 
 
 		bool parentEvent = false;
+		Control eventParent;
 		protected override void InitLayout()
 		{
-			// The flag keeps a second InitLayout from subscribing Parent_Resize twice; Parent must
-			// already be set when this runs.
-			if (!parentEvent)
+			// The flag keeps a second InitLayout from subscribing Parent_Resize twice; a move to
+			// another parent moves the subscription. Parent must already be set when this runs.
+			if (!parentEvent || eventParent != Parent)
 			{
+				if (eventParent != null)
+					eventParent.Resize -= new EventHandler(Parent_Resize);
 				Parent.Resize += new EventHandler(Parent_Resize);
+				eventParent = Parent;
 				parentEvent = true;
 			}
 			base.InitLayout();

@@ -322,7 +322,11 @@ namespace AlraVio
 				// centring offset.
 				innerRect.Offset(Oleft, Otop);
 				g.DrawString(Text, this.Font, stringBrush, innerRect, stringFormat);
+				stringFormat.Dispose();
 			}
+			path.Dispose();
+			if (path1 != null)
+				path1.Dispose();
 
 			if (Checked)
 			{

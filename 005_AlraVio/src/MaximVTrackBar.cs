@@ -104,17 +104,14 @@ namespace AlraVio
             }
             set
             {
-                // The raw value is compared before clamping. Setting 50 when Maximum is 10 and
-                // Value is already 10 still raises ValueChanged, even though the value stays at
-                // 10.
+                // Minimum is applied first, so if Minimum is greater than Maximum the result
+                // ends up at Maximum. The clamped value is compared, so setting 50 when Maximum
+                // is 10 and Value is already 10 raises nothing.
+                if (value < Minimum) value = Minimum;
+                if (value > Maximum) value = Maximum;
                 if (_value != value)
                 {
                     _value = value;
-
-                    // Minimum is applied first, so if Minimum is greater than Maximum the result
-                    // ends up at Maximum.
-                    if (_value < Minimum) _value = Minimum;
-                    if (_value > Maximum) _value = Maximum;
 
                     OnValueChanged();
                     Invalidate();
@@ -156,6 +153,7 @@ namespace AlraVio
             // Interval is used as a divisor and as the loop step in OnPaint, so it has to stay
             // positive.
             Interval = 1;
+            LargeChange = 5;
             Value = 0;
             TicksVisible = true;
 
@@ -211,6 +209,8 @@ namespace AlraVio
             {
                 mouseDownPoint = mevent.Location;
                 isDragging = true;
+                // A drag starts from the value as it is now, however it was last changed.
+                oldValue = _value;
             }
             else
             {
@@ -269,8 +269,8 @@ namespace AlraVio
                     i++;
                 }
                 // best_point stays null if the list is empty, which happens when Maximum equals
-                // Minimum or before any paint. In that case this line throws.
-                _value = best_point.Value;
+                // Minimum or before any paint; the value then stays where it is.
+                _value = best_point != null ? best_point.Value : _value;
                 if (_value < Minimum) _value = Minimum;
                 if (_value > Maximum) _value = Maximum;
 
@@ -339,11 +339,10 @@ namespace AlraVio
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             Color canvasColor = Color.White;
-            // Both branches produce opaque white, so the parent's colour does not affect the
-            // background.
+            // The parent's colour, at full opacity; white without a parent.
             if (Parent != null)
             {
-                canvasColor = Color.FromArgb(255, canvasColor.R, canvasColor.G, canvasColor.B);
+                canvasColor = Color.FromArgb(255, Parent.BackColor.R, Parent.BackColor.G, Parent.BackColor.B);
             }
 
             graphics.Clear(canvasColor);
@@ -452,9 +451,12 @@ namespace AlraVio
             // Index of the snap point for the current Value. This assumes Value−Minimum is a whole
             // multiple of Interval. With Value 5 and Interval 2 it reads index 2, which is value
             // 4, so the knob draws at the wrong spot. The list is empty when Maximum equals
-            // Minimum, and then this throws.
-            int move = valueHotMousePoints[(Value - Minimum) / Interval].Location.Y - knobRect.Height / 2;
-            knobRect.Offset(0, move);
+            // Minimum, and then the knob stays where it is.
+            if (valueHotMousePoints.Count != 0)
+            {
+                int move = valueHotMousePoints[(Value - Minimum) / Interval].Location.Y - knobRect.Height / 2;
+                knobRect.Offset(0, move);
+            }
 
             knobHotRect = knobRect;
 

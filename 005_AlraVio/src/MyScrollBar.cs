@@ -119,6 +119,7 @@ namespace AlraVio
             {
                 graphics.DrawPath(pen, gp);
             }
+            gp.Dispose();
         }
 
         private void DrawScrollBarHandle(Graphics graphics, Rectangle controlRectangle)
@@ -258,10 +259,7 @@ namespace AlraVio
 
             if (pressed == true)
             {
-                // Drag moves only count while the pointer is inside the handle's vertical span, so
-                // a fast move past its edge drops that step.
-                if (e.Location.Y > this.handleRectangle.Top
-                    && e.Location.Y < this.handleRectangle.Bottom)
+                // Every drag move counts, even one that leaves the handle's vertical span.
                 {
                     // Movement is measured from the last handled point, so each step scrolls by
                     // the difference since the previous move.
@@ -314,8 +312,8 @@ namespace AlraVio
             if (this.windowToContentScrollRatio > 1)
             {
                 this.windowToContentScrollRatio = 1;
-                // When content fits, the offset resets; otherwise the current offset is kept even
-                // if the new limit is smaller.
+                // When content fits, the offset resets; otherwise it is kept within the new limit
+                // below.
                 scrollBarHandleOffset = 0;
             }
             else
@@ -329,14 +327,18 @@ namespace AlraVio
 
             this.scrollBarHandleLength = (int)(windowToContentScrollRatio * scrollBarSize);
 
-            // The handle never gets shorter than 15 pixels, but its travel is still worked out
-            // from the unclamped ratio, so a clamped handle can reach past the track end.
+            // The handle never gets shorter than 15 pixels; its travel is what the track leaves
+            // beside it, so a clamped handle still ends at the track end.
             if (scrollBarHandleLength < 15)
             {
                 scrollBarHandleLength = 15;
             }
 
-            this.maxScrollBarTranslation = (int)(contentToWindowScrollRatio * scrollBarSize);
+            this.maxScrollBarTranslation = scrollBarSize - scrollBarHandleLength;
+            if (scrollBarHandleOffset > maxScrollBarTranslation)
+            {
+                scrollBarHandleOffset = maxScrollBarTranslation;
+            }
         }
 
         public bool IsScrollNeeded()

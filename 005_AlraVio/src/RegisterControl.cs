@@ -452,7 +452,8 @@ namespace AlraVio
 						g.DrawString(hintStr, bitFormatHintFont, brushText, formatRect, sf);
 						sf.LineAlignment = StringAlignment.Center;
 						sf.Alignment = StringAlignment.Center;
-						g.DrawRectangle(new Pen(SystemColors.ActiveBorder), valueRect);
+						using (Pen borderPen = new Pen(SystemColors.ActiveBorder))
+							g.DrawRectangle(borderPen, valueRect);
 					}
 					else
 					{
@@ -579,13 +580,17 @@ namespace AlraVio
 			scrollBar.SmallChange = scrollBar.Maximum / 20;
 			// Everything is drawn into memBitmap first and copied in one step.
 			e.Graphics.DrawImage(memBitmap, 0, 0);
+			g.Dispose();
+			sf.Dispose();
 		}
 
 		private Bitmap CreateMemoryBitmap()
 		{
 			// Also places the scrollbar along the right edge, so resizing moves it.
-			if (memBitmap == null || memBitmap.Width != this.Width || memBitmap.Height != this.Height)
+			if (memBitmap == null || memBitmap.Width != this.Width - SCROLLBAR_WIDTH || memBitmap.Height != this.Height)
 			{
+				if (memBitmap != null)
+					memBitmap.Dispose();
 				memBitmap = new Bitmap(this.Width - SCROLLBAR_WIDTH, this.Height);
 				scrollBar.Left = this.Width - SCROLLBAR_WIDTH;
 				scrollBar.Top = 0;
@@ -629,6 +634,8 @@ namespace AlraVio
 
 		public void DisplayRegister(Register reg)
 		{
+			// An edit still open belongs to the register shown so far, so it is committed there.
+			CheckForFinishEditingValue();
 			currentRegister = reg;
 			// ReadRegisterCallback must already be set when an accessible register is displayed.
 			if (ConvertRegIndex.Convert(reg.RegIndex) > -1)
@@ -649,8 +656,6 @@ namespace AlraVio
 				if (info.Span < 8)
 					info.bitFormat = eBitFormat.eBinary;
 			}
-			// Setting Value here raises ValueChanged, which commits any edit still open on the
-			// previous register.
 			scrollBar.Value = 0;
 			this.Invalidate();
 		}
@@ -758,7 +763,13 @@ namespace AlraVio
 					{
 						info.Value = ~info.Value;
 						BitsToValue(currentRegister);
-						_WriteRegister(ConvertRegIndex.Convert(currentRegister.RegIndex), currentRegister.Value);
+						// As for an edit: only an accessible register is written, then read back.
+						if (ConvertRegIndex.Convert(currentRegister.RegIndex) > -1)
+						{
+							_WriteRegister(ConvertRegIndex.Convert(currentRegister.RegIndex), currentRegister.Value);
+							currentRegister.Value = _ReadRegister(ConvertRegIndex.Convert(currentRegister.RegIndex));
+							ValueToBits(currentRegister);
+						}
 						Rectangle formatRect = new Rectangle(valueRect.X, valueRect.Y - 20, valueRect.Width, valueRect.Height + 20);
 						this.Invalidate(formatRect);
 
@@ -781,9 +792,10 @@ namespace AlraVio
 					textBox.Size = rectSaved.Size;
 					textBox.TabIndex = 1; 
 					textBox.Text = FormatValue(bitInfoEditing.Value, bitInfoEditing.Span, bitInfoEditing.bitFormat, true); 
-					// Entry is limited to the width of the current formatted value. For example, a
-					// 4-bit binary field accepts at most 4 characters.
-					textBox.MaxLength = textBox.Text.Length;
+					// Entry is limited to the width of the field's largest value in its format. For
+					// example, a 4-bit binary field accepts at most 4 characters, an 8-bit decimal
+					// one 3.
+					textBox.MaxLength = FormatValue(uint.MaxValue >> (32 - bitInfoEditing.Span), bitInfoEditing.Span, bitInfoEditing.bitFormat, true).Length;
 					textBox.BackColor = valueNormalBackground.Color;
 					textBox.BorderStyle = BorderStyle.FixedSingle;
 					textBox.Cursor = Cursors.Hand;

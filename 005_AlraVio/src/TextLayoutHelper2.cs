@@ -30,12 +30,18 @@ namespace AlraVio
                     rect.Offset(-(int)(size.Width / 2), -(int)(size.Height));
                     break;
 
-                // The left, right and top-left positions leave the box with its top-left corner at
-                // the anchor.
+                // Top-left leaves the box with its top-left corner at the anchor; right positions
+                // end the text at the anchor, bottom positions put its lower edge there.
+                case eTextRectPosition.eTopRight:
+                    rect.Offset(-(int)(size.Width), 0);
+                    break;
+
                 case eTextRectPosition.eBottomLeft:
+                    rect.Offset(0, -(int)(size.Height));
                     break;
 
                 case eTextRectPosition.eBottomRight:
+                    rect.Offset(-(int)(size.Width), -(int)(size.Height));
                     break;
             }
 

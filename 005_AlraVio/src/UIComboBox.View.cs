@@ -81,9 +81,8 @@ namespace AlraVio
 
             if (control.Parent != null)
             {
-                // This rebuilds white with full alpha, so the clear colour is opaque white whether
-                // or not there is a parent.
-                col = Color.FromArgb(255, col.R, col.G, col.B);
+                // The parent's colour, at full opacity; white without a parent.
+                col = Color.FromArgb(255, control.Parent.BackColor.R, control.Parent.BackColor.G, control.Parent.BackColor.B);
             }
             graphics.Clear(col);
 
@@ -115,7 +114,7 @@ namespace AlraVio
             }
             else
             {
-                gp1.AddLine(model.valueRect.Left, model.valueRect.Bottom, model.valueRect.Left, model.valueRect.Top - round);
+                gp1.AddLine(model.valueRect.Left, model.valueRect.Bottom, model.valueRect.Left, model.valueRect.Top + round / 2);
             }
             GraphicsPath gp2 = new GraphicsPath();
             gp2.StartFigure();
@@ -162,6 +161,8 @@ namespace AlraVio
             {
                 if (pen != null) ((IDisposable)(pen)).Dispose();
             }
+            gp1.Dispose();
+            gp2.Dispose();
             model.valueStringRect = Rectangle.FromLTRB(rect.Left, rect.Top, model.minusRect.Left, model.minusRect.Bottom);
 
             {//down arrow

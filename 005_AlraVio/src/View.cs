@@ -86,10 +86,9 @@ namespace AlraVio
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			
 			Color bgColor = Color.White;
-			// Opaque white is used whether or not there is a parent, so the control never shows
-			// its parent through it.
+			// The parent's colour, at full opacity; white without a parent.
 			if (model.Parent != null)
-				bgColor = Color.FromArgb(255, bgColor.R, bgColor.G, bgColor.B);
+				bgColor = Color.FromArgb(255, model.Parent.BackColor.R, model.Parent.BackColor.G, model.Parent.BackColor.B);
 			graphics.Clear(bgColor);
 
 			int pillRadius = 5;
@@ -173,6 +172,9 @@ namespace AlraVio
 				graphics.DrawPath(borderPen, plusPath);
 				graphics.DrawPath(borderPen, minusPath);
 			}
+			path.Dispose();
+			plusPath.Dispose();
+			minusPath.Dispose();
 
 			StringFormat format;
 			using (SolidBrush sb_text = new SolidBrush(textColorF))
@@ -181,6 +183,7 @@ namespace AlraVio
 				format.Alignment = StringAlignment.Near;
 				format.LineAlignment = StringAlignment.Center;
 			}
+			format.Dispose();
 
 			valueStringRect= Rectangle.FromLTRB(coreRect.Left, coreRect.Top, plusRect.Left, minusRect.Bottom);
 			using (Pen paintingPen = new Pen(borderColorF))

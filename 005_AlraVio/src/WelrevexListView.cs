@@ -683,13 +683,13 @@ namespace AlraVio
                     this.WelrevexListView_DrawItem(this, b);
 
                     nX = 0;
-                    // Sub-item k takes column k's rectangle, so an item with more sub-items than
-                    // columns runs past the column list and throws.
-                    for (int k = 1; k < Items[i].SubItems.Count; k++)
+                    // Sub-item k takes column k's rectangle; sub-items past the last column are not
+                    // drawn.
+                    for (int k = 1; k < Items[i].SubItems.Count && j < rectangles.Count; k++)
                     {
                         Rectangle rectangleSub = rectangles[j++];
                         Rectangle recty = new Rectangle(rectangleSub.X, nContainerToP + height, rectangleSub.Width, rectangleSub.Height);
-                        MaximDrawListViewSubItemEventArgs c = new MaximDrawListViewSubItemEventArgs(graphics, recty, Items[i], Items[i].SubItems[k], k, i, Columns[0], ListViewItemStates.Default);
+                        MaximDrawListViewSubItemEventArgs c = new MaximDrawListViewSubItemEventArgs(graphics, recty, Items[i], Items[i].SubItems[k], i, k, Columns[k], ListViewItemStates.Default);
 
                         // A CustomDrawSubItem handler replaces the built-in sub-item drawing
                         // entirely.
@@ -710,12 +710,12 @@ namespace AlraVio
                 // coordinates.
                 graphics.Transform = new System.Drawing.Drawing2D.Matrix();
                 graphics.ResetClip();
-                System.Drawing.Rectangle viewWindowRectangle = this.ClientRectangle;
+                System.Drawing.Rectangle viewWindowRectangle = controlRectangle;
                 // Content height is the total of header plus all rows, which sets the handle size.
-                System.Drawing.Rectangle contentRectangle = new System.Drawing.Rectangle(viewWindowRectangle.X, this.ClientRectangle.Y, this.ClientRectangle.Width, height);
+                System.Drawing.Rectangle contentRectangle = new System.Drawing.Rectangle(viewWindowRectangle.X, controlRectangle.Y, controlRectangle.Width, height);
 
-                myScrollBar.SizeScrollBarHandleNode(this.ClientRectangle, contentRectangle);
-                myScrollBar.Draw(graphics, this.ClientRectangle);
+                myScrollBar.SizeScrollBarHandleNode(controlRectangle, contentRectangle);
+                myScrollBar.Draw(graphics, controlRectangle);
 
 
                 // Frame
@@ -879,7 +879,9 @@ namespace AlraVio
                 r.Offset(0, myScrollBar.scrollTranslation.WindowTranslation);
 
 
-                if (r.Contains(e.Location))
+                // Only check boxes that are shown count, and rows scrolled up under the header
+                // (above where the first row starts unscrolled) are hidden.
+                if (CheckBoxes && r.Contains(e.Location) && e.Y >= checkBoxDetails[0].rect.Top)
                 {
                     m.listViewItem.Checked = !m.listViewItem.Checked;
                     // A host that paints this control is told to repaint; otherwise the control

@@ -33,7 +33,9 @@ namespace AlraVio
 
                 // Copied into a new Bitmap so the drawn image does not read from the resource
                 // stream.
-                welrevexLogo = new Bitmap(Image.FromStream(stream));
+                using (Image image = Image.FromStream(stream))
+                    welrevexLogo = new Bitmap(image);
+                stream.Dispose();
             }
 
         }
@@ -131,7 +133,7 @@ namespace AlraVio
             Color clearColor = Color.White;
             if (Parent != null)
             {
-                clearColor = Color.FromArgb(255, clearColor.R, clearColor.G, clearColor.B);
+                clearColor = Color.FromArgb(255, Parent.BackColor.R, Parent.BackColor.G, Parent.BackColor.B);
             }
             graphics.Clear(clearColor);
 

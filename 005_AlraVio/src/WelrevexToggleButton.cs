@@ -142,10 +142,10 @@ namespace AlraVio
 			Color backColor = Color.White;
 			if(Parent != null)
 			{
-				backColor = Color.FromArgb(255,backColor.R,backColor.G,backColor.B);
+				backColor = Color.FromArgb(255,Parent.BackColor.R,Parent.BackColor.G,Parent.BackColor.B);
 			}
-			// The surface is cleared to white first because the base CheckBox painting is not
-			// called.
+			// The surface is cleared to the parent's colour first because the base CheckBox
+			// painting is not called.
 			g.Clear(backColor);
 			System.Drawing.Drawing2D.GraphicsPath gp=new System.Drawing.Drawing2D.GraphicsPath();
 			//border gradient
@@ -203,7 +203,11 @@ namespace AlraVio
 				// not enough room for a border on text rect
 				textRect.Offset(4,0);
 				g.DrawString(Text, Font, textBrush, textRect, sf); 
+				sf.Dispose();
 			}
+			gp.Dispose();
+			if(gf != null)
+				gf.Dispose();
 
 			Color checkFill = Color.White;
 
@@ -283,6 +287,7 @@ namespace AlraVio
 			// Reading Handle creates the window handle if it does not exist yet.
 			Graphics g = Graphics.FromHwnd(this.Handle);
 			SizeF sizef = g.MeasureString(this.Text,this.Font);
+			g.Dispose();
 			//Size the control based on text space plus room for the toggle
 			Size newSize = new Size((int)(sizef.Width + 32), (int)(sizef.Height + 5));
 			return newSize;

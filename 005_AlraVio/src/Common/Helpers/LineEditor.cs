@@ -274,10 +274,14 @@ namespace AlraVio.Common.Helpers
             fmt.Alignment = StringAlignment.Near;
             fmt.LineAlignment = StringAlignment.Near;
 
-            // GDI+ limits measurable ranges to 32 per call, so longer strings make this throw.
-            fmt.SetMeasurableCharacterRanges(ranges.ToArray());
-
-            Region[] list = graphics.MeasureCharacterRanges(this.stringValue, font, this.textRectangle, fmt);
+            // GDI+ limits measurable ranges to 32 per call, so longer strings are measured 32
+            // characters at a time.
+            List<Region> list = new List<Region>();
+            for (int first = 0; first < ranges.Count; first += 32)
+            {
+                fmt.SetMeasurableCharacterRanges(ranges.GetRange(first, Math.Min(32, ranges.Count - first)).ToArray());
+                list.AddRange(graphics.MeasureCharacterRanges(this.stringValue, font, this.textRectangle, fmt));
+            }
 
             this.characterAttributesList.Clear();
             for (int i = 0; i < this.stringValue.Length; i++)

@@ -80,20 +80,20 @@ namespace AlraVio.Common.Helpers
 
         private void EnforceValueBounds_float()
         {
+            if (this.EnforceMultiple == true)
+            {
+                // Rounds to the nearest multiple of floatInc: 1.3 with step .5 becomes 1.5. This
+                // runs before clamping, so the result stays inside the bounds.
+                double t = floatVal / floatInc;
+                int r = (int)Math.Round(t);
+                floatVal = r * floatInc;
+            }
+
             if (floatVal > floatMaximum)
                 floatVal = floatMaximum;
 
             if (floatVal < floatMinimum)
                 floatVal = floatMinimum;
-
-            if (this.EnforceMultiple == true)
-            {
-                // Rounds to the nearest multiple of floatInc: 1.3 with step .5 becomes 1.5. This
-                // runs after clamping, so the result can fall outside the bounds.
-                double t = floatVal / floatInc;
-                int r = (int)Math.Round(t);
-                floatVal = r * floatInc;
-            }
         }
 
         private void EnforceValueBounds_int()
@@ -300,21 +300,25 @@ namespace AlraVio.Common.Helpers
         }
 
         /// <summary>
-        /// Setters bypass bounds checks; values are clamped only on the next parse or step.
+        /// Setters bypass bounds checks; values are clamped only on the next parse or step. A
+        /// value set here replaces any text still waiting to be parsed.
         /// </summary>
         internal void SetValue(int value)
         {
             intVal = value;
+            valueNeedsToBeUpdatedFromString = false;
         }
 
         internal void SetValue(float value)
         {
             floatVal = value;
+            valueNeedsToBeUpdatedFromString = false;
         }
 
         internal void SetValue(double value)
         {
             floatVal = value;
+            valueNeedsToBeUpdatedFromString = false;
         }
 
     }
