@@ -250,9 +250,7 @@ namespace AlraVio
                 if (pressed == true)
                 {
                     int deltaY;
-                    // Dragging counts only while the pointer stays within the handle's vertical
-                    // span; leaving it stops the handle until it is grabbed again.
-                    if (e.Location.Y > handleRectangle.Top && e.Location.Y < handleRectangle.Bottom)
+                    // Every drag move counts, even one that leaves the handle's vertical span.
                     {
                         int deltaX = e.Location.X - mouseDeltaPoint.X;
                         deltaY = e.Location.Y - mouseDeltaPoint.Y;
@@ -330,6 +328,9 @@ namespace AlraVio
                 // With a 200 pixel track and ratio 0.25 the handle is 50 long and can move 150.
                 scrollBarHandleLength = (int)(windowToContentScrollRatio * scrollBarSize);
                 maxScrollBarTranslation = (int)(contentToContainerSpaceRatio * scrollBarSize);
+                // A handle further along than the new travel allows is brought back to its end.
+                if (scrollBarHandleOffset > maxScrollBarTranslation)
+                    scrollBarHandleOffset = maxScrollBarTranslation;
             }
 
 
