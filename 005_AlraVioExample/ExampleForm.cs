@@ -18,7 +18,7 @@ namespace AlraVioExample
         public MaximRadioButton RadioB = new MaximRadioButton { Text = "Radio B", Location = new Point(315, 12), Size = new Size(80, 22) };
         public WelrevexToggleButton Toggle = new WelrevexToggleButton { Text = "Toggle", Location = new Point(400, 10), Size = new Size(90, 26) };
         public MaximCProgressBar CProgress = new MaximCProgressBar { Minimum = 0, Maximum = 100, Value = 40, Location = new Point(10, 50), Size = new Size(120, 120) };
-        public BelleRia Gauge = new BelleRia { Animate = false, Minimum = 0, Maximum = 100, Value = 40, UnitsText = "%", Location = new Point(140, 60), Size = new Size(200, 100) };
+        public BelleRia Gauge = new BelleRia { Minimum = 0, Maximum = 100, Value = 40, UnitsText = "%", Location = new Point(140, 60), Size = new Size(200, 100) };
         public MaximVTrackBar VTrack = new MaximVTrackBar { Minimum = 0, Maximum = 100, Value = 40, Location = new Point(350, 50), Size = new Size(40, 130) };
         public MaximHProgressBar HProgress = new MaximHProgressBar { Minimum = 0, Maximum = 100, Value = 60, Location = new Point(10, 190), Size = new Size(380, 20) };
         public MaximHTrackBar HTrack = new MaximHTrackBar { Minimum = 0, Maximum = 100, Value = 60, Location = new Point(10, 215), Size = new Size(380, 40) };
