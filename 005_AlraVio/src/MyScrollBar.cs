@@ -323,8 +323,6 @@ namespace AlraVio
 
 
 
-            float contentToWindowScrollRatio = (float)1F - windowToContentScrollRatio;
-
             this.scrollBarHandleLength = (int)(windowToContentScrollRatio * scrollBarSize);
 
             // The handle never gets shorter than 15 pixels; its travel is what the track leaves
