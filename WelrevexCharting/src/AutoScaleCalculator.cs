@@ -121,10 +121,10 @@ namespace Welrevex.Charting
 
                 // Centre is rounded to the nearest multiple of 100; 1249 gives 1200, 1250 gives
                 // 1300, -1249 gives -1200.
-                double RMV = Math.Floor((rangeMean + 50) / 100) * 100;
+                double roundedMean = Math.Floor((rangeMean + 50) / 100) * 100;
                 // Bounds are truncated toward zero, so fractional steps lose precision.
-                double _minimum = (int)(RMV - (majorTickInterval * (Intervals / 2.0)));
-                double _maximum = (int)(RMV + (majorTickInterval * (Intervals / 2.0)));
+                double _minimum = (int)(roundedMean - (majorTickInterval * (Intervals / 2.0)));
+                double _maximum = (int)(roundedMean + (majorTickInterval * (Intervals / 2.0)));
                 lastMinimum = _minimum;
                 lastMaximum = _maximum;
 

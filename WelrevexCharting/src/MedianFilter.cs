@@ -24,36 +24,34 @@ namespace Welrevex.Charting
             items.Enqueue(current);
             // Window holds at most depth entries, oldest dropped first.
             if (items.Count > depth) items.Dequeue();
-            items.Peek();
 
             if (items.Count < depth) return current;
-            int dict_value;
-            int[] myitems = items.ToArray();
+            int count;
+            int[] window = items.ToArray();
             // Starting at 0 means an all-negative window yields 0.
-            int StartValue = 0;
+            int largest = 0;
             // Occurrence counts are gathered but only keys are used for the result.
-            Dictionary<int, int> occurance = new Dictionary<int, int>();
-            for (int i = 0; i < myitems.Length; i++)
+            Dictionary<int, int> occurrences = new Dictionary<int, int>();
+            for (int i = 0; i < window.Length; i++)
             {
-                bool myData = occurance.TryGetValue(myitems[i], out dict_value);
-                if (myData)
+                if (occurrences.TryGetValue(window[i], out count))
                 {
-                    dict_value++;
-                    occurance.Remove(myitems[i]);
-                    occurance.Add(myitems[i], dict_value);
+                    count++;
+                    occurrences.Remove(window[i]);
+                    occurrences.Add(window[i], count);
                 }
                 else
                 {
-                    occurance.Add(myitems[i], 1);
+                    occurrences.Add(window[i], 1);
                 }
 
             }
-            foreach (KeyValuePair<int, int> pair in occurance)
+            foreach (KeyValuePair<int, int> pair in occurrences)
             {
-                if (pair.Key > StartValue)
-                    StartValue = pair.Key;
+                if (pair.Key > largest)
+                    largest = pair.Key;
             }
-            return StartValue;
+            return largest;
         }
     }
 }
