@@ -13,7 +13,7 @@ namespace Welrevex.Utility
 
         public FileLog()
         {
-            fileDirectory = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+            fileDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             fileDialog.InitialDirectory = fileDirectory;
         }
         public string FileDirectory
