@@ -34,8 +34,7 @@ namespace RPCSupport.Devices
 		public float ReadTemp()
 		{
 			Call(CLASSNAME, "ReadTemp", new string[]{});
-			float temperature = GetReturnValue_Byte();
-			return temperature;
+			return GetReturnValue_Byte();
 		}
 		
 		public void Shutdown(bool state)

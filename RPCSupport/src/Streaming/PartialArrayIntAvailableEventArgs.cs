@@ -34,16 +34,16 @@ namespace RPCSupport.Streaming
         {
             bool firstByteDirectMatch;
             uint packetPreamble;
-            uint unused;
             uint packetId;
+            uint secondPreamble;
             uint checkSum;
             uint checkSumCalc;
             bool secondByteMatches;
 
             firstByteDirectMatch = false;
 
-            unused = (uint)(id & 0xFF);
-            packetPreamble = (uint)((((uint)(id) & 0xFF000000)) >> 24);
+            packetId = (uint)(id & 0xFF);
+            packetPreamble = ((uint)id & 0xFF000000) >> 24;
             secondByteMatches = false;
             if(85 == packetPreamble)
             {
@@ -53,19 +53,17 @@ namespace RPCSupport.Streaming
             {
                 secondByteMatches = false;
             }
-            packetId = (uint)((((uint)(id) & 0x00FF0000)) >> 16);
-            if (170 == packetId)
+            secondPreamble = ((uint)id & 0x00FF0000) >> 16;
+            if (170 == secondPreamble)
             {
                 secondByteMatches = true;
             }
 
-            checkSum = (uint)((((uint)(id) & 0x0000FF00)) >> 8);
+            checkSum = ((uint)id & 0x0000FF00) >> 8;
             checkSumCalc = 85;
             checkSumCalc += 170;
-            checkSumCalc += unused;
+            checkSumCalc += packetId;
             checkSumCalc = (checkSumCalc & 0xFF);
-
-            bool retVal = false;
 
             if (checkSumCalc != checkSum)
             {
@@ -73,12 +71,7 @@ namespace RPCSupport.Streaming
                 secondByteMatches = false;
             }
 
-            if (((firstByteDirectMatch) && (secondByteMatches)))
-            {
-                retVal = true;
-            }
-
-            return retVal;
+            return firstByteDirectMatch && secondByteMatches;
         }
     }
 }

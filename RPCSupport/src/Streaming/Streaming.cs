@@ -14,7 +14,7 @@ namespace RPCSupport.Streaming
         public ArrayList ArrayListIR = new ArrayList();
         public ArrayList ArrayListGreen = new ArrayList();
         private const int STREAM_PACKET_HRMULTI = 0x03; //3
-        private BackgroundWorker _testWorker;
+        private BackgroundWorker _streamWorker;
         Pipeline pipeline;
         public int Timestamp;
         public int NumberPacketCrcErrors = 0;
@@ -36,12 +36,12 @@ namespace RPCSupport.Streaming
             if (!handlersInited)
             {
                 handlersInited = true;
-                _testWorker = new BackgroundWorker();
-                _testWorker.WorkerSupportsCancellation = true;
-                _testWorker.ProgressChanged += new ProgressChangedEventHandler(_testWorker_ProgressChanged);
-                _testWorker.DoWork += new DoWorkEventHandler(_testWorker_DoWork);
-                _testWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_testWorker_RunWorkerCompleted);
-                _testWorker.WorkerReportsProgress = true;
+                _streamWorker = new BackgroundWorker();
+                _streamWorker.WorkerSupportsCancellation = true;
+                _streamWorker.ProgressChanged += new ProgressChangedEventHandler(_streamWorker_ProgressChanged);
+                _streamWorker.DoWork += new DoWorkEventHandler(_streamWorker_DoWork);
+                _streamWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_streamWorker_RunWorkerCompleted);
+                _streamWorker.WorkerReportsProgress = true;
             }
         }
 
@@ -59,23 +59,21 @@ namespace RPCSupport.Streaming
 			ArrayListRed.Clear();
 			ArrayListIR.Clear();
 			ArrayListGreen.Clear();
-			_testWorker.RunWorkerAsync();
+			_streamWorker.RunWorkerAsync();
 		}
 
 		public void Stop()
 		{
-			_testWorker.CancelAsync();
+			_streamWorker.CancelAsync();
 		}
 
 		/// <summary>
 		/// Runs on the thread that started the worker. The lists are filled, copied into the event
 		/// and then cleared, so each event carries only this report's samples.
 		/// </summary>
-		private void _testWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+		private void _streamWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
 			Tuple<int, int, int[], int[], int[]> info = (Tuple<int, int, int[], int[], int[]>)e.UserState;
-			int ReportID = info.Item1;
-			int timestamp = info.Item2;
 			int[] array1 = info.Item3;
 			int[] array2 = info.Item4;
 			int[] array3 = info.Item5;
@@ -104,11 +102,11 @@ namespace RPCSupport.Streaming
 
 			OnPartialArrayIntAvailable(new PartialArrayIntAvailableEventArgs()
 			{
-				reportID = ReportID,
-				timestamp = timestamp,
-				array1 = (int[])ArrayListRed.ToArray(typeof(System.Int32)),
-				array2 = (int[])ArrayListIR.ToArray(typeof(System.Int32)),
-				array3 = (int[])ArrayListGreen.ToArray(typeof(System.Int32))
+				reportID = info.Item1,
+				timestamp = info.Item2,
+				array1 = (int[])ArrayListRed.ToArray(typeof(int)),
+				array2 = (int[])ArrayListIR.ToArray(typeof(int)),
+				array3 = (int[])ArrayListGreen.ToArray(typeof(int))
 			});
 
 			ArrayListRed.Clear();
@@ -267,20 +265,16 @@ namespace RPCSupport.Streaming
                             if (packetDataIndex >= currentPacket.length)
                             {
 								uint crcCalc;
-								uint data;
 								crcCalc = 0;
 
 
 								// The CRC covers the raw id word, timestamp and length, and then
 								// the data words, in that order.
-								data = (uint)currentPacket.rawId;
-								crcCalc = Crc32.crc32Value(crcCalc, data);
+								crcCalc = Crc32.crc32Value(crcCalc, (uint)currentPacket.rawId);
 
-								data = (uint)currentPacket.timestamp;
-								crcCalc = Crc32.crc32Value(crcCalc, data);
+								crcCalc = Crc32.crc32Value(crcCalc, (uint)currentPacket.timestamp);
 
-								data = (uint)currentPacket.length;
-								crcCalc = Crc32.crc32Value(crcCalc, data);
+								crcCalc = Crc32.crc32Value(crcCalc, (uint)currentPacket.length);
 
                                 crcCalc = Crc32.crc32(crcCalc, currentPacket.data, (uint)currentPacket.length);
                                 
@@ -316,7 +310,7 @@ namespace RPCSupport.Streaming
             return debugFlag;
         }
 
-		private void _testWorker_DoWork(object sender, DoWorkEventArgs e)
+		private void _streamWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
 			// Parser state and error counters are reset on each start, so a partial word or packet
 			// from an earlier run is never continued.
@@ -336,7 +330,7 @@ namespace RPCSupport.Streaming
 
 			while (true)
 			{
-				if (_testWorker.CancellationPending)
+				if (_streamWorker.CancellationPending)
 				{
 					break;
 				}
@@ -351,7 +345,7 @@ namespace RPCSupport.Streaming
 				if (n == 0)
 				{
 					//Report end to graph
-					_testWorker.ReportProgress(0, new Tuple<int, int, int[], int[], int[]>(PartialArrayIntAvailableEventArgs.PACKET_END_OF_STREAM, 0, null, null, null));
+					_streamWorker.ReportProgress(0, new Tuple<int, int, int[], int[], int[]>(PartialArrayIntAvailableEventArgs.PACKET_END_OF_STREAM, 0, null, null, null));
 					
 					break;
 				}
@@ -378,7 +372,7 @@ namespace RPCSupport.Streaming
 							// The low nibble of the id gives the number of interleaved channels.
 							// For example, an id of 0x12 splits the data as red, IR, red, IR and
 							// so on. Any leftover data words are dropped.
-							int numSets = (pkt.id) & 0xF;
+							int numSets = pkt.id & 0xF;
 							if (numSets == 1)
 							{
 								while (index < pkt.length)
@@ -403,11 +397,11 @@ namespace RPCSupport.Streaming
 									listArray3.Add(pkt.data[index++]);
 								}
 							}
-							int[] array1 = (int[])listArray1.ToArray(typeof(System.Int32));
-							int[] array2 = (int[])listArray2.ToArray(typeof(System.Int32));
-							int[] array3 = (int[])listArray3.ToArray(typeof(System.Int32));
+							int[] array1 = (int[])listArray1.ToArray(typeof(int));
+							int[] array2 = (int[])listArray2.ToArray(typeof(int));
+							int[] array3 = (int[])listArray3.ToArray(typeof(int));
 
-							_testWorker.ReportProgress(0, new Tuple<int, int, int[], int[], int[]>(pkt.id, pkt.timestamp, array1, array2, array3));
+							_streamWorker.ReportProgress(0, new Tuple<int, int, int[], int[], int[]>(pkt.id, pkt.timestamp, array1, array2, array3));
 						}
 						else if ((pkt.id & 0xF0) == PartialArrayIntAvailableEventArgs.PACKET_LIS2DH)
 						{
@@ -421,11 +415,11 @@ namespace RPCSupport.Streaming
 								listArray3.Add(pkt.data[index++]);
 							}
 
-							int[] array1 = (int[])listArray1.ToArray(typeof(System.Int32));
-							int[] array2 = (int[])listArray2.ToArray(typeof(System.Int32));
-							int[] array3 = (int[])listArray3.ToArray(typeof(System.Int32));
+							int[] array1 = (int[])listArray1.ToArray(typeof(int));
+							int[] array2 = (int[])listArray2.ToArray(typeof(int));
+							int[] array3 = (int[])listArray3.ToArray(typeof(int));
 
-							_testWorker.ReportProgress(0,
+							_streamWorker.ReportProgress(0,
 								new Tuple<int, int, int[], int[], int[]>(pkt.id, pkt.timestamp, array1, array2, array3));
 						}
 
@@ -437,10 +431,10 @@ namespace RPCSupport.Streaming
                                 listArray1.Add(pkt.data[index++]);
                             }
 
-                            int[] array1 = (int[])listArray1.ToArray(typeof(System.Int32));
-                            int[] array2 = (int[])listArray2.ToArray(typeof(System.Int32));
-                            int[] array3 = (int[])listArray3.ToArray(typeof(System.Int32));
-                            _testWorker.ReportProgress(0, new Tuple<int, int, int[], int[], int[]>(pkt.id, pkt.timestamp, array1, array2, array3));
+                            int[] array1 = (int[])listArray1.ToArray(typeof(int));
+                            int[] array2 = (int[])listArray2.ToArray(typeof(int));
+                            int[] array3 = (int[])listArray3.ToArray(typeof(int));
+                            _streamWorker.ReportProgress(0, new Tuple<int, int, int[], int[], int[]>(pkt.id, pkt.timestamp, array1, array2, array3));
 						}
 
 						if (((pkt.id & 0xF0) == PartialArrayIntAvailableEventArgs.PACKET_BMP280_PRESSURE)
@@ -454,11 +448,11 @@ namespace RPCSupport.Streaming
 								listArray1.Add(pkt.data[index++]);
 							}
 
-							int[] array1 = (int[])listArray1.ToArray(typeof(System.Int32));
-							int[] array2 = (int[])listArray2.ToArray(typeof(System.Int32));
-							int[] array3 = (int[])listArray3.ToArray(typeof(System.Int32));
+							int[] array1 = (int[])listArray1.ToArray(typeof(int));
+							int[] array2 = (int[])listArray2.ToArray(typeof(int));
+							int[] array3 = (int[])listArray3.ToArray(typeof(int));
 
-							_testWorker.ReportProgress(0,
+							_streamWorker.ReportProgress(0,
 								new Tuple<int, int, int[], int[], int[]>(pkt.id, pkt.timestamp, array1, array2, array3));
 						}
 					}
@@ -466,7 +460,7 @@ namespace RPCSupport.Streaming
 			}
 		}
 
-		private void _testWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		private void _streamWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 		}
 
