@@ -81,29 +81,29 @@ namespace HealthSensorPlatform.Presenter
                 // the next one.
                 switch (e.reportID)
                 {
-                    case 0x34:
+                    case PartialArrayIntAvailableEventArgs.PACKET_MAX30001_LEADOFF_DC:
                         ecgView.SetDCLeadOff(e.array1[0]);
                         break;
-                    case 0x35:
+                    case PartialArrayIntAvailableEventArgs.PACKET_MAX30001_LEADOFF_AC:
                         ecgView.SetACLeadOff(e.array1[0]);
                         break;
                 }
 
                 switch(e.reportID)
                 {
-                    case 0x30:
+                    case PartialArrayIntAvailableEventArgs.PACKET_MAX30001_ECG:
                         ProcessEcg(e.array1);
                         break;
-                    case 0x32:
+                    case PartialArrayIntAvailableEventArgs.PACKET_MAX30001_RTOR:
                         // Stored so that the next ECG batch marks an R-to-R point on its first
                         // sample.
                         rToRRaw = e.array1[0];
                         ecgView.DisplayRToR(e.array1[0]);
                         break;
-                    case 0x33:
+                    case PartialArrayIntAvailableEventArgs.PACKET_MAX30001_BIOZ:
                         ProcessBioZ(e.array1);
                         break;
-                    case 0x31:
+                    case PartialArrayIntAvailableEventArgs.PACKET_MAX30001_PACE:
                         ProcessPace(e.array1);
                         break;
                     default:
