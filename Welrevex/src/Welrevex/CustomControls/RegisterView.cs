@@ -285,7 +285,7 @@ namespace Welrevex.CustomControls
                 // Parses the hex text shown in the value column rather than dataField, so a value
                 // just edited in the grid is what the bit panel shows. RegisterValue is the
                 // working copy that bit clicks change.
-                RegisterValue = int.Parse((string)dgv_Registers[2, i].Value, System.Globalization.NumberStyles.HexNumber);
+                RegisterValue = int.Parse((string)dgv_Registers[col_Value.Index, i].Value, System.Globalization.NumberStyles.HexNumber);
                 UpdateRegisterBits(controller.InfoArray[i].description, RegisterValue);
             }
         }
@@ -316,7 +316,7 @@ namespace Welrevex.CustomControls
 
                 if (controller.InfoArray[i].description != null)
                 {
-                    RegisterValue = int.Parse((string)dgv_Registers[2, i].Value, System.Globalization.NumberStyles.HexNumber);
+                    RegisterValue = int.Parse((string)dgv_Registers[col_Value.Index, i].Value, System.Globalization.NumberStyles.HexNumber);
                     UpdateRegisterBits(controller.InfoArray[i].description, RegisterValue);
                 }
             }
@@ -435,7 +435,7 @@ namespace Welrevex.CustomControls
 
             String value = (string)dgv_Registers[col_Value.Index, e.RowIndex].Value; 
             // Any result other than the exact text "Valid" is an error message.
-            String error = ValidateHexValue((string)value, numBytes);
+            String error = ValidateHexValue(value, numBytes);
 
             //The Value is Valid for the Address
             if (error == "Valid")
@@ -446,7 +446,7 @@ namespace Welrevex.CustomControls
                     dgv_Registers[col_Value.Index, e.RowIndex].ErrorText = String.Empty;
                 }
 
-                newValue = (int)int.Parse(value, System.Globalization.NumberStyles.HexNumber);
+                newValue = int.Parse(value, System.Globalization.NumberStyles.HexNumber);
 
                 // Writes the value back upper-case and zero-padded to the register width.
                 dgv_Registers[col_Value.Index, e.RowIndex].Value = newValue.ToString("X" + (numBytes * 2).ToString());
@@ -468,8 +468,7 @@ namespace Welrevex.CustomControls
             {
                 // For invalid input, the cell is reset to zeros and the error is shown; nothing is
                 // sent to the device.
-                byte zero = 0;
-                dgv_Registers[col_Value.Index, e.RowIndex].Value = zero.ToString("X" + (numBytes * 2).ToString());
+                dgv_Registers[col_Value.Index, e.RowIndex].Value = 0.ToString("X" + (numBytes * 2).ToString());
                 dgv_Registers[col_Value.Index, e.RowIndex].ErrorText = error;
 
             }
