@@ -20,7 +20,7 @@ namespace MAX30205EVKit.Presenter
 
         TemperatureValue temperature;
         TemperatureValue overTemperature;
-        TemperatureValue hystersis;
+        TemperatureValue hysteresis;
 
         public TemperaturePresenter(ITemperatureModel[] model, IDeviceView connected, ITemperatureView view)
         {
@@ -31,7 +31,7 @@ namespace MAX30205EVKit.Presenter
             view.ReadAll += OnReadAll;
             view.RequestReadTemperature += OnReadTemperature;
             view.OverTemperatureChanged += OnOverTemperatureChanged;
-            view.HystersisChanged += OnHystersisChanged;
+            view.HysteresisChanged += OnHysteresisChanged;
             view.WriteRegister += OnWriteRegister;
             view.DataFormatChanged += OnDataFormatChanged;
         }
@@ -55,12 +55,12 @@ namespace MAX30205EVKit.Presenter
                     
                     temperature = new TemperatureValue(tempHex, model[i].DataFormat);
                     overTemperature = new TemperatureValue(overTemperatureHex, model[i].DataFormat);
-                    hystersis = new TemperatureValue(hysteresisHex, model[i].DataFormat);
+                    hysteresis = new TemperatureValue(hysteresisHex, model[i].DataFormat);
 
                     view.DisplayTemperature(i, temperature);
                     view.DisplayConfigurationRegister(i, configRegHex);
                     view.DisplayOverTemperature(i, overTemperature);
-                    view.DisplayHysteresis(i, hystersis);
+                    view.DisplayHysteresis(i, hysteresis);
                 }
             }
         }
@@ -74,10 +74,10 @@ namespace MAX30205EVKit.Presenter
             if (connected.Connected)
             {
                 overTemperature = new TemperatureValue(overTemperatureHex, e.DataFormat);
-                hystersis = new TemperatureValue(hysteresisHex, e.DataFormat);
+                hysteresis = new TemperatureValue(hysteresisHex, e.DataFormat);
 
                 view.DisplayOverTemperature(e.Index, overTemperature);
-                view.DisplayHysteresis(e.Index, hystersis);
+                view.DisplayHysteresis(e.Index, hysteresis);
             }
         }
 
@@ -124,20 +124,20 @@ namespace MAX30205EVKit.Presenter
             }
         }
 
-        private void OnHystersisChanged(object sender, TemperatureEventArgs e)
+        private void OnHysteresisChanged(object sender, TemperatureEventArgs e)
         {
             if (!IsWithinRange(e.Temperature.ToString(), model[e.Index].DataFormat))
             {
                 view.DisplayError(e.Control, "Temperature Out of Range");
                 return;
             }
-            hystersis = new TemperatureValue(e.Temperature, model[e.Index].DataFormat);
+            hysteresis = new TemperatureValue(e.Temperature, model[e.Index].DataFormat);
 
-            view.DisplayHysteresis(e.Index, hystersis);
+            view.DisplayHysteresis(e.Index, hysteresis);
 
             if (connected.Connected)
             {
-                model[e.Index].RegWrite(2, hystersis.TemperatureHex);
+                model[e.Index].RegWrite(2, hysteresis.TemperatureHex);
             }
         }
 

@@ -10,7 +10,7 @@ namespace MAX30205EVKit.View
         event EventHandler ReadAll;
         event EventHandler RequestReadTemperature;
         event EventHandler<TemperatureEventArgs> OverTemperatureChanged;
-        event EventHandler<TemperatureEventArgs> HystersisChanged;
+        event EventHandler<TemperatureEventArgs> HysteresisChanged;
         event EventHandler<WriteRegisterEventArgs> WriteRegister;
         event EventHandler<DataFormatEventArgs> DataFormatChanged;
 

@@ -17,7 +17,7 @@ namespace MAX30205EVKit.View
         public event EventHandler ReadAll;
         public event EventHandler RequestReadTemperature;
         public event EventHandler<TemperatureEventArgs> OverTemperatureChanged;
-        public event EventHandler<TemperatureEventArgs> HystersisChanged;
+        public event EventHandler<TemperatureEventArgs> HysteresisChanged;
         public event EventHandler<WriteRegisterEventArgs> WriteRegister;
         public event EventHandler<DataFormatEventArgs> DataFormatChanged;
 
@@ -45,7 +45,7 @@ namespace MAX30205EVKit.View
             ReadTemperatureButton.Click += (s, e) => Raise(RequestReadTemperature);
             WriteConfigurationButton.Click += OnWriteConfiguration;
             OverTemperatureBox.KeyDown += (s, e) => OnThresholdKey(e, OverTemperatureBox, OverTemperatureChanged);
-            HysteresisBox.KeyDown += (s, e) => OnThresholdKey(e, HysteresisBox, HystersisChanged);
+            HysteresisBox.KeyDown += (s, e) => OnThresholdKey(e, HysteresisBox, HysteresisChanged);
             DataFormatBox.CheckedChanged += (s, e) =>
             {
                 if (DataFormatChanged != null)
