@@ -82,17 +82,9 @@ namespace Welrevex.MAX30101GUI
         {
             base.ConsumeRedIRGreenLEDdata(sampleNumber, rawIR, rawRed, rawGreen, rawIRvalid, rawRedvalid, rawGreenvalid);
 
-            bool _rawIRvalid    = rawIRvalid;
-            bool _rawRedvalid   = rawRedvalid;
-            bool _rawGreenvalid = rawGreenvalid;
-
                 // Algo settings update ----------------
-                double _SKA_heartRateBPMDouble;
                 bool _SKA_SPO2valid = false;
                 bool _SKA_HeartRateValid = false;
-                double _SKA_spO2Percent = 0;
-                double _SKA_spO2ErrorStatusDouble = 0;
-
                 float _SKA_spO2ErrorStatusFloat = 0;
 
                 // Samples deferred in the temp lists are moved into the windows ahead of the
@@ -119,21 +111,21 @@ namespace Welrevex.MAX30101GUI
                 // in the temp lists until the next call.
                 if (_SKA_numSamplesSinceLastCalc < _SKA_windowSize)
                 {
-                    _SKA_IRList.Add((int)(rawIR));
+                    _SKA_IRList.Add(rawIR);
                     _SKA_IRList.RemoveAt(0);
 
-                    _SKA_redList.Add((int)(rawRed));
+                    _SKA_redList.Add(rawRed);
                     _SKA_redList.RemoveAt(0);
 
-                    _SKA_greenList.Add((int)(rawGreen));
+                    _SKA_greenList.Add(rawGreen);
                     _SKA_greenList.RemoveAt(0);
 
                 }
                 else   
                 {
-                    _SKA_tempIRList.Add((int)(rawIR));
-                    _SKA_tempRedList.Add((int)(rawRed));
-                    _SKA_tempGreenList.Add((int)(rawGreen));
+                    _SKA_tempIRList.Add(rawIR);
+                    _SKA_tempRedList.Add(rawRed);
+                    _SKA_tempGreenList.Add(rawGreen);
                 }
                 _SKA_numSamplesSinceLastCalc++;
 
@@ -155,12 +147,12 @@ namespace Welrevex.MAX30101GUI
 
                     // Mode is decided from the validity flags of the current sample only. With a
                     // single colour, that buffer is passed as both the IR and red input.
-                    if (_rawGreenvalid && !_rawIRvalid) //green LED mode
+                    if (rawGreenvalid && !rawIRvalid) //green LED mode
                     {
                         SKA.SKA_work(_SKA_elapsedSecond, greenBuf, greenBuf, ref _heartRateBPMint, ref _spO2Percentfloat, ref _SKA_SPO2valid, ref _SKA_HeartRateValid, ref _SKA_spO2ErrorStatusFloat, irAcBuf, redAcBuf);
                         
                     }
-                    else if (_rawRedvalid && !_rawIRvalid && !_rawGreenvalid)
+                    else if (rawRedvalid && !rawIRvalid && !rawGreenvalid)
 
                     {
 
@@ -182,22 +174,19 @@ namespace Welrevex.MAX30101GUI
                 
                 _SKA_elapsedSecond = _SKA_elapsedSecond + 1;
 
-            // The ref fields keep their values between runs, so whatever the native call left
-            // there is what gets reported.
-            _SKA_heartRateBPMDouble = _heartRateBPMint;
-            _SKA_spO2Percent = _spO2Percentfloat;
             // SpO2 is reported invalid whenever the current sample lacks either red or IR,
             // whatever the native routine returned.
-            if (!_rawRedvalid || !_rawIRvalid)
+            if (!rawRedvalid || !rawIRvalid)
             {
                 _SKA_SPO2valid = false; // SPO2 valid only when both red and IR LEDs sampled
                 
             }
 
-            _SKA_spO2ErrorStatusDouble = _SKA_spO2ErrorStatusFloat;
+            // The ref fields keep their values between runs, so whatever the native call left
+            // there is what gets reported.
             // Heart-rate signal strength is always reported as 0. The native SpO2 error status is
             // passed in the SpO2 signal-strength slot.
-            ReportResultsHeartRateSpO2dataAvailable(_SKA_heartRateBPMDouble, _SKA_HeartRateValid, 0, _SKA_spO2Percent, _SKA_SPO2valid, _SKA_spO2ErrorStatusDouble);
+            ReportResultsHeartRateSpO2dataAvailable(_heartRateBPMint, _SKA_HeartRateValid, 0, _spO2Percentfloat, _SKA_SPO2valid, _SKA_spO2ErrorStatusFloat);
 
 
 
