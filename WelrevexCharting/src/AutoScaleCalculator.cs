@@ -14,7 +14,7 @@ namespace Welrevex.Charting
 
         bool filterEnable = true;
 
-        private const double Hystersis = 0.05;
+        private const double Hysteresis = 0.05;
 
         public AutoScaleCalculator(double min, double max)
 
