@@ -176,7 +176,7 @@ namespace HealthSensorPlatform.Presenter
                         // The edge time in master-clock counts becomes a fractional sample offset.
                         // Example: 256 counts at 128 samples/s and a 32768 Hz clock gives +0.5
                         // sample.
-                        pacePoints.Add(new EcgView.PacePoint(((double)i) + paceDatum.Data * ecgView.SampleRateEcg / (2.0 * ecgView.MasterClockFrequency), paceDatum.Polarity));
+                        pacePoints.Add(new EcgView.PacePoint(i + paceDatum.Data * ecgView.SampleRateEcg / (2.0 * ecgView.MasterClockFrequency), paceDatum.Polarity));
                         j++;
                     } while (paceDatum.Last == false && j < 6);
                 }
