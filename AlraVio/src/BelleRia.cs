@@ -205,22 +205,22 @@ namespace AlraVio
         // Calcule the angle between MIN_GRAPH_ANGLE and MAX_GRAPH_ANGLE to draw the needle
         private float CalculateNeedleAngle(float handPosition)
         {
-            float newYellowAngle = MIN_GRAPH_ANGLE;
+            float needleAngle = MIN_GRAPH_ANGLE;
             float f;
             // Maximum equal to Minimum gives m = 0 and a NaN or infinite angle; the comparisons
             // below do not catch NaN.
-            float m = (float)this.Maximum - (float)this.Minimum;
-            f = ((float)handPosition - (float)this.Minimum) / m;  // Figure out what percentage we are across the graph
+            float m = this.Maximum - this.Minimum;
+            f = (handPosition - this.Minimum) / m;  // Figure out what percentage we are across the graph
             // Example: Minimum 10, Maximum 100, position 55 gives f = 0.5 and an angle of 0,
             // straight up.
-            newYellowAngle = (f * (MAX_GRAPH_ANGLE - MIN_GRAPH_ANGLE)) + MIN_GRAPH_ANGLE; // Use that p to calculate the angle
+            needleAngle = (f * (MAX_GRAPH_ANGLE - MIN_GRAPH_ANGLE)) + MIN_GRAPH_ANGLE; // Use that p to calculate the angle
 
-            if (newYellowAngle < MIN_GRAPH_ANGLE)
-                newYellowAngle = MIN_GRAPH_ANGLE;
-            if (newYellowAngle > MAX_GRAPH_ANGLE)
-                newYellowAngle = MAX_GRAPH_ANGLE;
+            if (needleAngle < MIN_GRAPH_ANGLE)
+                needleAngle = MIN_GRAPH_ANGLE;
+            if (needleAngle > MAX_GRAPH_ANGLE)
+                needleAngle = MAX_GRAPH_ANGLE;
 
-            return newYellowAngle;
+            return needleAngle;
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace AlraVio
 
             // Translate the needle to the center and rotate it
             graphics.TranslateTransform(center, size);
-            graphics.RotateTransform(CalculateNeedleAngle((float)handPosition));
+            graphics.RotateTransform(CalculateNeedleAngle(handPosition));
 
             // Draw the needle as a line with a point
             GraphicsPath path = new GraphicsPath();
@@ -359,7 +359,7 @@ namespace AlraVio
             if (!DesignMode && parentForm == null)
                 throw new Exception("You must call Initialize Member of control... Example: 'belleRia1.Initialize(this);'"); 
 
-            Color yellowColor = Color.FromArgb(0, 178, 169);
+            Color needleColor = Color.FromArgb(0, 178, 169);
             Rectangle rect = ClientRectangle;
             Graphics graphics;
             float outerWidth;
@@ -399,7 +399,7 @@ namespace AlraVio
 
                     SizeF size2 = graphics.MeasureString(s, Font);
 
-                    graphics.TranslateTransform(cx, (float)size);
+                    graphics.TranslateTransform(cx, size);
                     graphics.RotateTransform(i);
 
                     using (Pen pen = new Pen(Color.DarkGray))
@@ -444,7 +444,7 @@ namespace AlraVio
             DrawBackgroundUnits(graphics);
 
             // Draw the needle last
-            DrawNeedle(graphics, yellowColor);
+            DrawNeedle(graphics, needleColor);
         }
 
         #endregion

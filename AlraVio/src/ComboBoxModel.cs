@@ -9,7 +9,7 @@ namespace AlraVio {
     internal class ComboBoxModel {
         public bool listIsDown;
         public bool hover = false;
-        public bool minusHover = false;
+        public bool downArrowHover = false;
         public bool downArrowPressed = false;
         public bool hovered = false;
         public bool pressed = false;
@@ -23,7 +23,7 @@ namespace AlraVio {
         public Rectangle valueRect;
         public Rectangle valueStringRect;
         public int _dropDownWidth;
-        public Rectangle minusRect;
+        public Rectangle downArrowRect;
 
         public Color _backColor = Color.White;
         public Color _color1 = Color.White;

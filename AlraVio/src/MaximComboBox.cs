@@ -312,7 +312,7 @@ namespace AlraVio
             {
                 lostFocusByClosing = true;
             }
-            if (model.minusRect.Contains (client))
+            if (model.downArrowRect.Contains (client))
             {
                 lostFocusByClosing = true;
             }
@@ -545,9 +545,9 @@ namespace AlraVio
         {
             model.hover = false;
 
-            if (model.minusHover)
+            if (model.downArrowHover)
             {
-                model.minusHover = false;
+                model.downArrowHover = false;
                 this.Invalidate();
             }
 
@@ -579,7 +579,7 @@ namespace AlraVio
                 }
             }
 
-            if(model.minusRect.Contains (e.Location))
+            if(model.downArrowRect.Contains (e.Location))
             {
                 check = true;
             }
@@ -638,16 +638,16 @@ namespace AlraVio
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            if (model.minusRect.Contains (e.Location))
+            if (model.downArrowRect.Contains (e.Location))
             {
-                model.minusHover = true;
+                model.downArrowHover = true;
                 this.Invalidate ();
                 return;
             }
 
-            if (model.minusHover)
+            if (model.downArrowHover)
             {
-                model.minusHover = false;
+                model.downArrowHover = false;
                 this.Invalidate ();
             }
         }

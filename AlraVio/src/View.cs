@@ -193,28 +193,28 @@ namespace AlraVio
 			}
 			graphics.SmoothingMode = SmoothingMode.None;
 
-			float num = 1f;
+			float contrast = 1f;
 			if (!model.Enabled)
 			{
-				num = 0.55f;
+				contrast = 0.55f;
 			}
-			Color color2 = ColorHelper.SetContrast(num, Color.Black);
-			using (Pen pen = new Pen(color2))
+			Color signColor = ColorHelper.SetContrast(contrast, Color.Black);
+			using (Pen pen = new Pen(signColor))
 			{
-				int num2 = 2;
+				int armLength = 2;
 				// Each sign sits one pixel left of its button center with arms 2 pixels long, so
 				// the cross is 5 pixels wide.
-				RectangleF rectangleF = RectangleF.FromLTRB((float)plusRect.Left, (float)plusRect.Top, (float)plusRect.Right, (float)plusRect.Bottom);
-				rectangleF.Offset(-1f, 0f);
-				float num3 = rectangleF.Left + rectangleF.Width / 2f;
-				float num4 = rectangleF.Top + rectangleF.Height / 2f;
-				graphics.DrawLine(pen, num3, num4 - (float)num2, num3, num4 + (float)num2);
-				graphics.DrawLine(pen, num3 - (float)num2, num4, num3 + (float)num2, num4);
-				rectangleF = RectangleF.FromLTRB((float)minusRect.Left, (float)minusRect.Top, (float)minusRect.Right, (float)minusRect.Bottom);
-				rectangleF.Offset(-1f, 0f);
-				num3 = rectangleF.Left + rectangleF.Width / 2f;
-				num4 = rectangleF.Top + rectangleF.Height / 2f;				
-				graphics.DrawLine(pen, num3 - (float)num2, num4, num3 + (float)num2, num4);
+				RectangleF buttonRect = RectangleF.FromLTRB(plusRect.Left, plusRect.Top, plusRect.Right, plusRect.Bottom);
+				buttonRect.Offset(-1f, 0f);
+				float centerX = buttonRect.Left + buttonRect.Width / 2f;
+				float centerY = buttonRect.Top + buttonRect.Height / 2f;
+				graphics.DrawLine(pen, centerX, centerY - armLength, centerX, centerY + armLength);
+				graphics.DrawLine(pen, centerX - armLength, centerY, centerX + armLength, centerY);
+				buttonRect = RectangleF.FromLTRB(minusRect.Left, minusRect.Top, minusRect.Right, minusRect.Bottom);
+				buttonRect.Offset(-1f, 0f);
+				centerX = buttonRect.Left + buttonRect.Width / 2f;
+				centerY = buttonRect.Top + buttonRect.Height / 2f;				
+				graphics.DrawLine(pen, centerX - armLength, centerY, centerX + armLength, centerY);
 			}
 			// Unless typing is in progress the editor text is refreshed from the value, so any
 			// path that changed the value without updating the editor still shows correctly.

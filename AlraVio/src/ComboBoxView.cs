@@ -59,7 +59,7 @@ namespace AlraVio
                     {
                         down_background_color = FirstDownBackgroundColor;
                     }
-                    else if (model.minusHover == true)
+                    else if (model.downArrowHover == true)
                     {
                         down_background_color = FirstHoverBackgroundColor;
                     }
@@ -95,7 +95,7 @@ namespace AlraVio
             // The value area is everything but the rightmost 20 pixels, which form the button; on
             // a 120x24 control that is 0..100 by 22 high and the button 100..120.
             model.valueRect = new Rectangle(0, 0, control.ClientRectangle.Width - 20, control.ClientRectangle.Height - 2);
-            model.minusRect = Rectangle.FromLTRB(rect.Right - 20, rect.Top, rect.Right, rect.Bottom);
+            model.downArrowRect = Rectangle.FromLTRB(rect.Right - 20, rect.Top, rect.Right, rect.Bottom);
             // The line editor is sized to the value area on every paint, so it follows resizes
             // without a separate handler.
             lineEditor.ClientRectangle = model.valueRect;
@@ -118,17 +118,17 @@ namespace AlraVio
             }
             GraphicsPath gp2 = new GraphicsPath();
             gp2.StartFigure();
-            gp2.AddLine(model.minusRect.Left, model.minusRect.Bottom, model.minusRect.Left, model.valueRect.Top);
+            gp2.AddLine(model.downArrowRect.Left, model.downArrowRect.Bottom, model.downArrowRect.Left, model.valueRect.Top);
             // The arc starts one pixel in from the right edge so the 1-pixel border is not
             // clipped.
-            gp2.AddArc(model.minusRect.Right - (round + 1), model.minusRect.Top, round, round, 270, 90);
+            gp2.AddArc(model.downArrowRect.Right - (round + 1), model.downArrowRect.Top, round, round, 270, 90);
             if (model.IsDroppedDown == false)
             {
-                gp2.AddArc(model.minusRect.Right - (round + 1), model.minusRect.Bottom - round, round, round, 0, 90);
+                gp2.AddArc(model.downArrowRect.Right - (round + 1), model.downArrowRect.Bottom - round, round, round, 0, 90);
             }
             else
             {
-                gp2.AddLine(model.minusRect.Right - 1, model.minusRect.Top + round, model.minusRect.Right - 1, model.minusRect.Bottom);
+                gp2.AddLine(model.downArrowRect.Right - 1, model.downArrowRect.Top + round, model.downArrowRect.Right - 1, model.downArrowRect.Bottom);
             }
             gp2.CloseFigure();
             // The gradient runs top to bottom at 90 degrees over the full client rectangle, not
@@ -140,7 +140,7 @@ namespace AlraVio
             }
             finally
             {
-                if (brush1 != null) ((IDisposable)(brush1)).Dispose();
+                if (brush1 != null) brush1.Dispose();
             }
             SolidBrush brush2 = new SolidBrush(down_background_color);
             try
@@ -149,9 +149,9 @@ namespace AlraVio
             }
             finally
             {
-                if (brush2 != null) ((IDisposable)(brush2)).Dispose();
+                if (brush2 != null) brush2.Dispose();
             }
-            Pen pen = new Pen(active_border_color, (float)1.0);
+            Pen pen = new Pen(active_border_color, 1.0f);
             try
             {
                 graphics.DrawPath(pen, gp1);
@@ -159,15 +159,15 @@ namespace AlraVio
             }
             finally
             {
-                if (pen != null) ((IDisposable)(pen)).Dispose();
+                if (pen != null) pen.Dispose();
             }
             gp1.Dispose();
             gp2.Dispose();
-            model.valueStringRect = Rectangle.FromLTRB(rect.Left, rect.Top, model.minusRect.Left, model.minusRect.Bottom);
+            model.valueStringRect = Rectangle.FromLTRB(rect.Left, rect.Top, model.downArrowRect.Left, model.downArrowRect.Bottom);
 
             {//down arrow
 
-                Rectangle rr = model.minusRect;
+                Rectangle rr = model.downArrowRect;
 
                 // The arrow is built around the origin and the origin is moved to the button
                 // centre, so the points stay the same at any control size.
