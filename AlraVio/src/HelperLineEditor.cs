@@ -687,7 +687,7 @@ namespace AlraVio
         /// <summary>
         /// Losing focus ends editing without raising editingDone. Only Return raises it.
         /// </summary>
-        internal void LostedFocus()
+        internal void LostFocus()
         {
             if (keyboardEditMode)
             {

@@ -158,7 +158,7 @@ namespace AlraVio {
             p.StartFigure();
 
 
-            Matrix matrix270 = BuildMatrix(15, 0, 0);
+            Matrix matrix15 = BuildMatrix(15, 0, 0);
             Matrix matrix90 = BuildMatrix(90, 0, 0);
             Matrix matrixTranslate = BuildMatrix(0, 5, 5);
             Point mid = new Point(0, 0);
@@ -169,7 +169,7 @@ namespace AlraVio {
             PointF[] pointArray = { pt };
             // Same 15-degree stepping as in the button: six points on a radius-5 circle.
             for (int i = 0; i < arrPoints.Length; i++) {
-                matrix270.TransformPoints(pointArray); // rotate the point
+                matrix15.TransformPoints(pointArray); // rotate the point
                 arrPoints[i] = new PointF(pointArray[0].X, pointArray[0].Y);// put it in the array
 
             }
@@ -198,7 +198,7 @@ namespace AlraVio {
             list.AddRange(line3);
             list.AddRange(line4);
             newPts = list.ToArray();
-            foreach (Matrix used in new[] { matrix270, matrix90, matrixTranslate, matrix0Top, matrix90Right, matrix180Bottom, matrix270Left })
+            foreach (Matrix used in new[] { matrix15, matrix90, matrixTranslate, matrix0Top, matrix90Right, matrix180Bottom, matrix270Left })
                 used.Dispose();
 
 

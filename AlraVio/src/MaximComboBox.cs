@@ -294,7 +294,7 @@ namespace AlraVio
 
         private void Parent_MouseClick (object sender, MouseEventArgs e)
         {
-            lineEditor.LostedFocus ();
+            lineEditor.LostFocus ();
         }
 
         bool lostFocusByClosing = false;
@@ -338,7 +338,7 @@ namespace AlraVio
 
         private void MaximComboBox_LostFocus(object sender, EventArgs e)
         {
-            lineEditor.LostedFocus ();
+            lineEditor.LostFocus ();
         }
 
         private void RelayKeyPressed (object sender, KeyPressEventArgs e)

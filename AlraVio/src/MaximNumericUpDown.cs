@@ -38,11 +38,11 @@ namespace AlraVio
 		/// Accessible object of the spinner itself: always read-only, with exactly two children
 		/// taken from ChildrenControls.
 		/// </summary>
-		class MaximCheckBoxAccessibleObject : Control.ControlAccessibleObject
+		class MaximNumericUpDownAccessibleObject : Control.ControlAccessibleObject
 		{
 
 			MaximNumericUpDown ctrl;
-			public MaximCheckBoxAccessibleObject(Control ownerControl)
+			public MaximNumericUpDownAccessibleObject(Control ownerControl)
 				: base(ownerControl)
 			{
 
@@ -56,10 +56,10 @@ namespace AlraVio
 				{
 					// An AccessibleName set on the spinner wins; otherwise the control text is
 					// read out.
-					string text1 = ctrl.AccessibleName;
-					if (text1 != null)
+					string name = ctrl.AccessibleName;
+					if (name != null)
 					{
-						return text1;
+						return name;
 					}
 					return ctrl.Text;
 				}
@@ -128,10 +128,10 @@ namespace AlraVio
 			{
 				get
 				{
-					string text1 = ctrl.AccessibleName;
-					if (text1 != null)
+					string name = ctrl.AccessibleName;
+					if (name != null)
 					{
-						return text1;
+						return name;
 					}
 					return ctrl.Text;
 				}
@@ -287,7 +287,7 @@ valueClass.floatDecimalPlaces;
 		}
 		protected override AccessibleObject CreateAccessibilityInstance()
 		{
-			return new MaximCheckBoxAccessibleObject(this);
+			return new MaximNumericUpDownAccessibleObject(this);
 		}
 		private void LineEditor_EditingDone(object sender, EventArgs e)
 		{

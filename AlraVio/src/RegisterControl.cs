@@ -354,20 +354,20 @@ namespace AlraVio
 
 			int i;
 			int numBits = currentRegister.BitLength - 1;
-			int num = 4;
+			int numRows = 4;
 			string valueStr = "X8";
 			uint registerValue = currentRegister.Value;
 			// The value is masked to the register width so that the hex text has exactly 2, 4 or 8
 			// digits.
 			if (currentRegister.BitLength == 8)
 			{
-				num = 1;
+				numRows = 1;
 				valueStr = "X2";
 				registerValue &= 0xff;
 			}
 			if (currentRegister.BitLength == 16)
 			{
-				num = 2;
+				numRows = 2;
 				valueStr = "X4";
 				registerValue &= 0xffff;
 			}
@@ -385,8 +385,8 @@ namespace AlraVio
 			int y = bottom;
 			int bitInfoIdx = 0;
 			BitInfo[] infoArray = currentRegister.BitInfo.ToArray();
-			// num is the number of 8-bit rows: 1, 2 or 4 for 8-, 16- or 32-bit registers.
-			for (int j = 0; j < num; j++)
+			// numRows is the number of 8-bit rows: 1, 2 or 4 for 8-, 16- or 32-bit registers.
+			for (int j = 0; j < numRows; j++)
 			{
 				int top = 0;
 				int totalBitSpanSoFar = 0;
